@@ -1,0 +1,12 @@
+namespace DeviceSettingsTool.Command.DeviceSettings
+{
+    /// <summary>
+    /// Has no members, so instances differ only by their type.
+    /// </summary>
+    public class CheckPrintHeadResponse
+    {
+        public CheckPrintHeadResponse()
+        {
+        }
+    }
+}

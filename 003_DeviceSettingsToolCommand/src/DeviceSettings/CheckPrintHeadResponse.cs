@@ -1,0 +1,10 @@
+/*
+ * Declares no members, so an instance carries no data.
+ */
+namespace DeviceSettingsTool.Command.DeviceSettings
+{
+    public class CheckPrintHeadResponse
+    {
+
+    }
+}

@@ -1,0 +1,63 @@
+namespace DeviceSettingsTool.Command.SettingCommands
+{
+    using System.Collections.Generic;
+    using System.Linq;
+
+    /// <summary>
+    /// Reads and sets automatic speed configuration, which is either on or off.
+    /// </summary>
+    public class AutoSpeedConfigurationCommand : ISettingCommand
+    {
+        public static readonly Dictionary<byte, string> Parameter = new Dictionary<byte, string>
+                                                                {
+                                                                    { 0x00, "Off" },
+                                                                    { 0x01, "On" },
+                                                                };
+
+        private static readonly int ParamUpdatePosition = 7;
+        private static readonly int ParamFetchPosition = 2;
+        private static readonly byte[] _updatingCommand = { 0x1b, 0x69, 0x58, 0x2e, 0x32, 0x01, 0x00, 0x00 };
+        private static readonly byte[] _fetchingCommand = { 0x1b, 0x69, 0x58, 0x2e, 0x31, 0x00, 0x00 };
+
+        public SizeType SizeType => SizeType.Fixed;
+
+        /// <summary>
+        /// The reply is three bytes and the value is at index 2. Unknown bytes throw.
+        /// </summary>
+        public int FetchingSize => 3;
+
+        public byte[] FetchingCommand(ModelInfo modelInfo)
+        {
+            return _fetchingCommand;
+        }
+
+        public string ParseResponse(IEnumerable<byte> data, ModelInfo modelInfo)
+        {
+            var value = data.ToList();
+
+            if (value.Count != FetchingSize || !Parameter.ContainsKey(value[ParamFetchPosition]))
+            {
+                throw new Exceptions.InvalidResponseException(nameof(AutoSpeedConfigurationCommand));
+            }
+
+            return Parameter[value[ParamFetchPosition]];
+        }
+
+        public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
+        {
+            // This is the shared template. Byte 7 carries the on/off byte.
+            byte[] updateCommand = _updatingCommand;
+            // Text outside the table throws and does not fall back to "Off".
+            if (Parameter.ContainsValue(value.ToString()))
+            {
+                byte key = Parameter.First(x => x.Value == value).Key;
+                updateCommand[ParamUpdatePosition] = key;
+                return updateCommand;
+            }
+            else
+            {
+                throw new Exceptions.InvalidResponseException(nameof(AutoSpeedConfigurationCommand));
+            }
+        }
+    }
+}

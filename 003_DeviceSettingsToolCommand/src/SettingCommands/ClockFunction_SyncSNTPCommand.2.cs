@@ -1,0 +1,62 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+using DeviceSettingsTool.Command.Exceptions;
+
+namespace DeviceSettingsTool.Command.SettingCommands
+{
+    /// <summary>
+    /// Turns SNTP sync on or off. Same layout as the clock command, with a different selector byte.
+    /// </summary>
+    public class ClockFunction_SyncSNTPCommand : ISettingCommand
+    {
+        public static readonly Dictionary<byte, String> Parameter = new Dictionary<byte, String>
+        {
+            { 1, "On" },
+            { 0, "Off" },
+        };
+
+        public SizeType SizeType => SizeType.Fixed;
+
+        public int FetchingSize => 6;
+
+        private static readonly int ParamUpdatePosition = 8;
+        private static readonly int ParamFetchPosition = 5;
+        private static readonly byte[] _fetchingCommand = { 0x1B, 0x69, 0x11, 0x55, 0x41, 0x00, 0x00, 0x00 };
+        private static readonly byte[] _updatingCommand = { 0x1B, 0x69, 0x11, 0x55, 0x41, 0x01, 0x01, 0x00, 0x00 };
+
+        public byte[] FetchingCommand(ModelInfo modelInfo)
+        {
+            return _fetchingCommand;
+        }
+
+        public string ParseResponse(IEnumerable<byte> data, ModelInfo modelInfo)
+        {
+            var response = data.ToList();
+            // Throws on a wrong length, or when the value byte is neither 0 nor 1.
+            if (response.Count != ((ISettingCommand)this).FetchingSize || !Parameter.ContainsKey(response[ParamFetchPosition]))
+            {
+                throw new InvalidResponseException("ClockFunction_SyncSNTPCommand");
+            }
+
+            return Parameter[response[ParamFetchPosition]];
+        }
+
+        /// <summary>
+        /// Only "On" or "Off" are accepted. The key goes into the shared static buffer, which the
+        /// next call overwrites.
+        /// </summary>
+        public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
+        {
+            var result = _updatingCommand;
+            if (Parameter.ContainsValue(value.ToString()))
+            {
+                var key = Parameter.First(x => (Value)x.Value == value).Key;
+                result[ParamUpdatePosition] = key;
+                return result;
+            }
+            throw new InvalidResponseException("ClockFunction_SyncSNTPCommand");
+        }
+    }
+}

@@ -1,0 +1,98 @@
+/*
+ * Sends the contents of a file, named by the value, to the printer as the template for the feed
+ * key. UpdatingCommand reads the whole file, writes its length plus two into offsets 5 and 6 of
+ * the header, and appends the file bytes. There is nothing to fetch, so FetchingCommand returns an
+ * empty array and ParseResponse returns an empty string without looking at the data.
+ */
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using DeviceSettingsTool.Command.Exceptions;
+
+namespace DeviceSettingsTool.Command.SettingCommands
+{
+    public class FeedKeyFunction_FilePathCommand : ISettingCommand
+    {
+        static private readonly int[] ParamUpdateSizePosition = { 5, 6 };
+
+        private static readonly byte[] _updatingCommand =
+        {
+             0x1B, 0x69, 0x58, 0x32, 0x32, 0x00, 0x00, 0x00, 0x02
+        };
+
+        private static readonly byte[] _fetchingCommand =
+        {
+        };
+
+        /// <summary>
+        /// The size in the header counts these two bytes on top of the file contents.
+        /// </summary>
+        private readonly int ParamBytesBeforeDataBytes = 2;
+
+        /// <summary>
+        /// Files of up to 256 bytes are accepted.
+        /// </summary>
+        private readonly int MaxRegisterSize = 256;
+
+        public SizeType SizeType => SizeType.Fixed;
+        public int FetchingSize => 0;
+
+
+        public byte[] FetchingCommand(ModelInfo modelInfo)
+        {
+            return _fetchingCommand;
+        }
+
+
+        public string ParseResponse(IEnumerable<byte> data, ModelInfo modelInfo)
+        {
+            return "";
+        }
+
+
+        public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
+        {
+            bool valid = false;
+            // file path content from value
+            byte[] filepath = new byte[0];
+            int payloadSize = 0;
+            // File.Exists returns false for a missing, empty or unreachable path, which leaves
+            // valid false and ends in the exception below.
+            if (File.Exists(value.ToString()))
+            {
+                filepath = File.ReadAllBytes(value.ToString());
+
+                // An empty file returns an empty array with no header in place of a normal
+                // command.
+                if (filepath.Length == 0)
+                {
+                    // delete function key print template
+                    return filepath;
+                }
+
+                payloadSize = filepath.Length + ParamBytesBeforeDataBytes; // adding the number of bytes following before data
+
+                // For example, a 200-byte file gives a payloadSize of 202, which is within the
+                // limit of 258, while a 257-byte file gives 259 and throws.
+                if (payloadSize <= MaxRegisterSize + ParamBytesBeforeDataBytes)
+                {
+                    valid = true;
+                }
+            }
+
+            if (!valid)
+            {
+                throw new InvalidResponseException(nameof(FeedKeyFunction_FilePathCommand));
+            }
+
+            // The header is filled in only after the file has passed both checks, so a rejected
+            // file leaves it untouched.
+            byte[] commandData = _updatingCommand;
+            byte[] byteLoHi = SettingCommandCalculation.ConvertIntIntoLoHi(payloadSize);
+            commandData[ParamUpdateSizePosition[0]] = byteLoHi[0];
+            commandData[ParamUpdateSizePosition[1]] = byteLoHi[1];
+
+            return commandData.Concat(filepath).ToArray();
+        }
+    }
+}

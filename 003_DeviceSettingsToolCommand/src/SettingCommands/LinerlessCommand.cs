@@ -1,0 +1,62 @@
+/*
+ * Reads and sets linerless mode as "On" or "Off". A three-byte reply is accepted only if its third
+ * byte is 1 or 0, which Parameter maps to the name. An update writes the byte for the given name
+ * into index 9, the last byte of the static update template, and returns that array.
+ */
+using System.Collections.Generic;
+using System.Linq;
+using DeviceSettingsTool.Command.Exceptions;
+
+using DeviceSettingsTool.Command;
+
+namespace DeviceSettingsTool.Command.SettingCommands
+{
+    public class LinerlessCommand: ISettingCommand
+    {
+        public SizeType SizeType => SizeType.Fixed;
+
+        public int FetchingSize => 3;
+
+        /// <summary>
+        /// Entry order does not affect lookups, since each name appears once and First stops at
+        /// that match.
+        /// </summary>
+        public static readonly Dictionary<byte, string> Parameter = new Dictionary<byte, string>()
+        {
+
+        {1 , "On"},
+        
+
+        {0 , "Off"},
+        
+
+        };
+        
+        private static readonly int ParamUpdatePosition = 9;
+        private static readonly int ParamFetchPosition = 2;
+        private static readonly byte[] _updatingCommand = { 27,105,88,50,50,3,0,0,65,0 };
+        private static readonly byte[] _fetchingCommand = { 27,105,88,50,49,2,0,0,65 };
+        public byte[] FetchingCommand(ModelInfo modelInfo) => _fetchingCommand;
+
+        public string ParseResponse(IEnumerable<byte> data, ModelInfo modelInfo)
+        {
+            var rt = data.ToList();
+            if ((rt.Count != FetchingSize || !Parameter.ContainsKey(rt[ParamFetchPosition])))
+                throw new InvalidResponseException(nameof(LinerlessCommand));
+
+            return Parameter[rt[ParamFetchPosition]];
+        }
+
+        public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
+        {
+            var cmd = _updatingCommand;
+                
+            if (!Parameter.ContainsValue(value.ToString()))
+                throw new InvalidResponseException(nameof(LinerlessCommand));
+            // "On" gives 1 and "Off" gives 0; any other text threw above.
+            var cd = Parameter.First(x => (Value)x.Value == value).Key;
+            cmd[ParamUpdatePosition] = cd;
+            return cmd;
+        }
+    }
+}

@@ -1,0 +1,57 @@
+/*
+ * Reads and sets a single lock flag as 0 or 1. The four-byte reply's fourth byte is returned as
+ * decimal text unchanged. An update collapses any input to 0 or 1, writes it at index 10 (the
+ * final byte of the static update template), and returns that array.
+ */
+using System.Collections.Generic;
+using System.Linq;
+using DeviceSettingsTool.Command.Exceptions;
+
+using DeviceSettingsTool.Command;
+
+namespace DeviceSettingsTool.Command.SettingCommands
+{
+    public class LockSettings_CustomQRcodeCommand : ISettingCommand
+    {
+        public SizeType SizeType => SizeType.Fixed;
+
+        public int FetchingSize => 4;
+
+        private static readonly int ParamUpdatePosition = 10;
+        private static readonly int ParamFetchPosition = 3;
+        private static readonly byte[] _updatingCommand = { 27,105,88,50,50,4,0,0,52,10,0 };
+        private static readonly byte[] _fetchingCommand = { 27,105,88,50,49,3,0,0,52,10 };
+
+        public byte[] FetchingCommand(ModelInfo modelInfo) => _fetchingCommand;
+
+        public string ParseResponse(IEnumerable<byte> data, ModelInfo modelInfo)
+        {
+            var rt = data.ToList();
+            // Only the reply length is tested here; four bytes ending in 0 return "0", and any
+            // other length throws.
+            if (rt.Count != FetchingSize)
+                throw new InvalidResponseException(nameof(LockSettings_CustomQRcodeCommand));
+
+            return rt[ParamFetchPosition].ToString();
+        }
+
+        public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
+        {
+            var cmd = _updatingCommand;
+            byte cd = 0;
+
+            // A string becomes 0 only when it is exactly "0"; a non-string becomes 0 when
+            // AsInteger is null or zero and 1 otherwise, so an integer 3 sends 1.
+            if(value.GetValueType() == typeof(string))
+                cd = (value.AsString() == "0") ? (byte)0 : (byte)1;
+
+            else if ((value.AsInteger() ?? 0) == 0)
+                cd = 0;
+            else
+                cd = 1;
+
+            cmd[ParamUpdatePosition] = cd;
+            return cmd;
+        }
+    }
+}

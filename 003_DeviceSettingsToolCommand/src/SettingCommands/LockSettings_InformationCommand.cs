@@ -1,0 +1,56 @@
+/*
+ * Reads and sets one lock flag, reported and accepted as 0 or 1. ParseResponse returns the fourth
+ * byte of a four-byte reply as decimal text. UpdatingCommand maps its input to 0 or 1, stores it
+ * at index 10 (the last byte of the static update template), and returns that array.
+ */
+using System.Collections.Generic;
+using System.Linq;
+using DeviceSettingsTool.Command.Exceptions;
+
+using DeviceSettingsTool.Command;
+
+namespace DeviceSettingsTool.Command.SettingCommands
+{
+    public class LockSettings_InformationCommand : ISettingCommand
+    {
+        public SizeType SizeType => SizeType.Fixed;
+
+        public int FetchingSize => 4;
+
+        private static readonly int ParamUpdatePosition = 10;
+        private static readonly int ParamFetchPosition = 3;
+        private static readonly byte[] _updatingCommand = { 27, 105, 88, 50, 50, 4, 0, 0, 52, 2, 0 };
+        private static readonly byte[] _fetchingCommand = { 27,105,88,50,49,3,0,0,52,2 };
+
+        public byte[] FetchingCommand(ModelInfo modelInfo) => _fetchingCommand;
+
+        public string ParseResponse(IEnumerable<byte> data, ModelInfo modelInfo)
+        {
+            var rt = data.ToList();
+            // A reply must be exactly four bytes or it throws; a final byte of 1 reads as "1".
+            if (rt.Count != FetchingSize)
+                throw new InvalidResponseException(nameof(LockSettings_InformationCommand));
+
+            return rt[ParamFetchPosition].ToString();
+        }
+
+        public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
+        {
+            var cmd = _updatingCommand;
+            byte cd = 0;
+
+            // Only the exact string "0" gives 0 among strings, so "off" gives 1; a null or zero
+            // integer gives 0, and any other integer gives 1.
+            if (value.GetValueType() == typeof(string))
+                cd = (value.AsString() == "0") ? (byte)0 : (byte)1;
+
+            else if ((value.AsInteger() ?? 0) == 0)
+                cd = 0;
+            else
+                cd = 1;
+
+            cmd[ParamUpdatePosition] = cd;
+            return cmd;
+        }
+    }
+}

@@ -1,0 +1,56 @@
+/*
+ * Reads and sets a single lock flag as 0 or 1. The reply is four bytes, and its fourth byte is
+ * returned as decimal text. An update narrows the given value to 0 or 1, writes it at index 10
+ * (the end of the static update template), and returns that array.
+ */
+using System.Collections.Generic;
+using System.Linq;
+using DeviceSettingsTool.Command.Exceptions;
+
+using DeviceSettingsTool.Command;
+
+namespace DeviceSettingsTool.Command.SettingCommands
+{
+    public class LockSettings_MediaCommand : ISettingCommand
+    {
+        public SizeType SizeType => SizeType.Fixed;
+
+        public int FetchingSize => 4;
+
+        private static readonly int ParamUpdatePosition = 10;
+        private static readonly int ParamFetchPosition = 3;
+        private static readonly byte[] _updatingCommand = { 27,105,88,50,50,4,0,0,52,9,0 };
+        private static readonly byte[] _fetchingCommand = { 27,105,88,50,49,3,0,0,52,9 };
+
+        public byte[] FetchingCommand(ModelInfo modelInfo) => _fetchingCommand;
+
+        public string ParseResponse(IEnumerable<byte> data, ModelInfo modelInfo)
+        {
+            var rt = data.ToList();
+            // Replies of any length but four throw; four bytes ending in 1 give "1".
+            if (rt.Count != FetchingSize)
+                throw new InvalidResponseException(nameof(LockSettings_MediaCommand));
+
+            return rt[ParamFetchPosition].ToString();
+        }
+
+        public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
+        {
+            var cmd = _updatingCommand;
+            byte cd = 0;
+
+            // Strings map to 0 only for exactly "0"; otherwise a null or zero AsInteger gives 0,
+            // and any other integer, such as -1, gives 1.
+            if (value.GetValueType() == typeof(string))
+                cd = (value.AsString() == "0") ? (byte)0 : (byte)1;
+
+            else if ((value.AsInteger() ?? 0) == 0)
+                cd = 0;
+            else
+                cd = 1;
+
+            cmd[ParamUpdatePosition] = cd;
+            return cmd;
+        }
+    }
+}

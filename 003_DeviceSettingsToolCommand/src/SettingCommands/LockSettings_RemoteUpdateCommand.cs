@@ -1,0 +1,56 @@
+/*
+ * Reads and sets one lock flag as 0 or 1. ParseResponse turns the fourth byte of a four-byte reply
+ * into decimal text. UpdatingCommand reduces its input to 0 or 1, places it at index 10 (the last
+ * byte of the static update template), and returns that array.
+ */
+using System.Collections.Generic;
+using System.Linq;
+using DeviceSettingsTool.Command.Exceptions;
+
+using DeviceSettingsTool.Command;
+
+namespace DeviceSettingsTool.Command.SettingCommands
+{
+    public class LockSettings_RemoteUpdateCommand : ISettingCommand
+    {
+        public SizeType SizeType => SizeType.Fixed;
+
+        public int FetchingSize => 4;
+
+        private static readonly int ParamUpdatePosition = 10;
+        private static readonly int ParamFetchPosition = 3;
+        private static readonly byte[] _updatingCommand = { 27,105,88,50,50,4,0,0,52,6,0 };
+        private static readonly byte[] _fetchingCommand = { 27,105,88,50,49,3,0,0,52,6 };
+
+        public byte[] FetchingCommand(ModelInfo modelInfo) => _fetchingCommand;
+
+        public string ParseResponse(IEnumerable<byte> data, ModelInfo modelInfo)
+        {
+            var rt = data.ToList();
+            // A reply shorter or longer than four bytes throws; one ending in 0 returns "0".
+            if (rt.Count != FetchingSize)
+                throw new InvalidResponseException(nameof(LockSettings_RemoteUpdateCommand));
+
+            return rt[ParamFetchPosition].ToString();
+        }
+
+        public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
+        {
+            var cmd = _updatingCommand;
+            byte cd = 0;
+
+            // For strings, only exactly "0" yields 0, so "1" and "yes" both yield 1; for other
+            // values, a null or zero integer yields 0 and any other integer yields 1.
+            if (value.GetValueType() == typeof(string))
+                cd = (value.AsString() == "0") ? (byte)0 : (byte)1;
+
+            else if ((value.AsInteger() ?? 0) == 0)
+                cd = 0;
+            else
+                cd = 1;
+
+            cmd[ParamUpdatePosition] = cd;
+            return cmd;
+        }
+    }
+}

@@ -1,5 +1,6 @@
 /*
- * Connection kinds with implicit values 0 to 3 in declaration order.
+ * Connection kinds with implicit values 0 to 4 in declaration order; NONE names a model with no
+ * connection, which AirplaneModeCommand rejects.
  */
 namespace DeviceSettingsTool.Command
 {
@@ -8,6 +9,7 @@ namespace DeviceSettingsTool.Command
         USBOnly,
         BTH,
         WLAN,
-        BTHWLAN
+        BTHWLAN,
+        NONE
     }
 }

@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using System.Linq;
 using System.Text;
 using DeviceSettingsTool.Command.Exceptions;
+using Exception = System.Exception;
 
 namespace DeviceSettingsTool.Command
 {
@@ -573,7 +574,7 @@ namespace DeviceSettingsTool.Command
                 catch (Exception)
                 {
                     ResetModeWhenException();
-                    throw new TestPrintForFullCutAdjustmentExpection("TestPrintForHalfCutAdjustmentExpection is failed"); ;
+                    throw new TestPrintForHalfCutAdjustmentExpection("TestPrintForHalfCutAdjustmentExpection is failed"); ;
                 }
                 Writer.Write(new byte[]{0x1b, 0x69, 0x61, 0xff});    //Return GA Mode    ESC i a 0xff
                 return true;

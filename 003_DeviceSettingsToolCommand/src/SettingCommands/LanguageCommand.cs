@@ -10,8 +10,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DeviceSettingsTool.Command.Exceptions;
-using static DeviceSettingsTool.Command.Constants;
-using static DeviceSettingsTool.Command.Validator;
 
 
 namespace DeviceSettingsTool.Command.SettingCommands

@@ -1,0 +1,137 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using System.Threading.Tasks;
+using DeviceSettingsTool.Command.Exceptions;
+using Xunit;
+
+namespace DeviceSettingsTool.Command.Tests
+{
+    public class DeviceCommunicatorTests
+    {
+        private static KeyValuePair<string, Value> Setting(string name, Value value) => new KeyValuePair<string, Value>(name, value);
+
+        [Fact]
+        public async Task UpdateSettings_WritesEachSettingAndReadsItBack()
+        {
+            var printer = new FakePrinter(FakePrinter.Status(), new byte[] { 0, 0, 0x08 });
+
+            Assert.True(await printer.Communicator.UpdateSettingsAsync(new[] { Setting("AutoCut", "CutAtEnd") }, FakePrinter.Model));
+
+            Assert.True(printer.HasSent(0x1b, 0x69, 0x58, 0x63, 0x32, 0x01, 0x00, 0x08));
+            Assert.True(printer.EndsInGaMode());
+        }
+
+        [Fact]
+        public async Task UpdateSettings_FailsWhenTheReadBackDiffers()
+        {
+            var printer = new FakePrinter(FakePrinter.Status(), new byte[] { 0, 0, 0x01 });
+
+            await Assert.ThrowsAsync<UpdateSettingsException>(() => printer.Communicator.UpdateSettingsAsync(new[] { Setting("AutoCut", "CutAtEnd") }, FakePrinter.Model));
+            Assert.True(printer.EndsInGaMode());
+        }
+
+        [Fact]
+        public async Task Operations_RefuseAPrinterOfAnotherModel()
+        {
+            var printer = new FakePrinter(FakePrinter.Status('4', 'H'), new byte[] { 0, 0, 0x01 });
+
+            await Assert.ThrowsAsync<FetchSettingsException>(() => printer.Communicator.FetchSettingsAsync(new[] { "AutoCut" }, FakePrinter.Model));
+        }
+
+        [Fact]
+        public async Task FetchSettings_ParsesEachReplyAndSkipsUnreadableKeys()
+        {
+            var printer = new FakePrinter(FakePrinter.Status(), new byte[] { 0, 0, 0x01 }, new byte[] { 3, 0 }, Encoding.ASCII.GetBytes("ABC"));
+
+            var settings = await printer.Communicator.FetchSettingsAsync(new[] { "SetClock", "AutoCut", "DisplayQRcode" }, FakePrinter.Model);
+
+            Assert.Equal(new[] { "AutoCut=AutoCut", "DisplayQRcode=ABC" }, settings.Select(x => x.Key + "=" + x.Value));
+        }
+
+        [Fact]
+        public async Task CheckPrintHeadStatus_IsGoodOnlyFor020000()
+        {
+            var printer = new FakePrinter(FakePrinter.Status(), new byte[] { 0x02, 0x00, 0x00 });
+
+            Assert.True(await printer.Communicator.CheckPrintHeadStatusAsync(FakePrinter.Model));
+            Assert.True(printer.EndsInGaMode());
+        }
+
+        [Theory]
+        [InlineData("+1", 0x82)]
+        [InlineData("+9", 0x00)]
+        public async Task TestPrintForLengthAdjustment_CarriesTheAdjustmentCodeInByte9(string adjustment, byte code)
+        {
+            var printer = new FakePrinter(FakePrinter.Status());
+
+            Assert.True(await printer.Communicator.TestPrintForLengthAdjustmentAsync(FakePrinter.Model, Setting("LengthAdjustment", adjustment)));
+
+            Assert.True(printer.HasSent(0x1b, 0x69, 0x21, 0x01));
+            Assert.Equal(code, printer.Sent.ToArray()[printer.Sent.Length - 5]);
+        }
+
+        [Fact]
+        public async Task TestPrintForHalfCutAdjustment_ReportsItsOwnFailure()
+        {
+            var printer = new FakePrinter(new FakePrinter.BrokenLine(), FakePrinter.Status());
+
+            await Assert.ThrowsAsync<TestPrintForHalfCutAdjustmentExpection>(() => printer.Communicator.TestPrintForHalfCutAdjustmentAsync(FakePrinter.Model, Setting("HalfCutAdjustment", "+1")));
+        }
+
+        [Fact]
+        public async Task PrintUnitSettings_SendsThePrintCommandInPtMode()
+        {
+            var printer = new FakePrinter(FakePrinter.Status());
+
+            Assert.True(await printer.Communicator.PrintUnitSettingsAsync(FakePrinter.Model));
+
+            Assert.True(printer.HasSent(0x1b, 0x69, 0x61, 0x01, 0x1b, 0x69, 0x55, 0x4e));
+        }
+
+        [Fact]
+        public async Task SwitchToDumpMode_SucceedsWhenTheResultByteIsZero()
+        {
+            var printer = new FakePrinter(FakePrinter.Status(), new byte[] { 0, 0, 0, 0, 0 });
+
+            Assert.True(await printer.Communicator.SwitchToDumpModeAsync(FakePrinter.Model));
+            Assert.True(printer.HasSent(0x1b, 0x69, 0x11, 0x43, 0x44, 0x02, 0x01, 0x00, 0x00));
+        }
+
+        [Fact]
+        public async Task CheckPrinterInfo_ReadsEachSectionUpToTheLineEnd()
+        {
+            var text = Encoding.ASCII.GetBytes("Serial Number: E12345\r\nVersion: 1.04\n");
+            var printer = new FakePrinter(FakePrinter.Status(), new byte[] { (byte)text.Length, 0 }, text);
+
+            var info = await printer.Communicator.CheckPrinterInfoAsync(new[] { "Version", "Serial Number" }, FakePrinter.Model);
+
+            Assert.Equal(new[] { "Version=1.04", "Serial Number=E12345" }, info.Select(x => x.Key + "=" + x.Value));
+        }
+
+        [Fact]
+        public async Task CheckPrinterInfo_FailsWhenASectionIsMissing()
+        {
+            var text = Encoding.ASCII.GetBytes("Version: 1.04\n");
+            var printer = new FakePrinter(FakePrinter.Status(), new byte[] { (byte)text.Length, 0 }, text);
+
+            await Assert.ThrowsAsync<CheckPrinterInfoException>(() => printer.Communicator.CheckPrinterInfoAsync(new[] { "Serial Number" }, FakePrinter.Model));
+        }
+
+        [Theory]
+        [InlineData("00104", true)]
+        [InlineData("00103", false)]
+        public async Task CheckIsLot6Model_NeedsMainFirmwareAboveVersion103(string version, bool lot6)
+        {
+            var chunk = new byte[128];
+            chunk[0] = 0x90;
+            chunk[1] = 0x80;
+            Encoding.ASCII.GetBytes("FP-MAIN").CopyTo(chunk, 32);
+            Encoding.ASCII.GetBytes(version + "ALL").CopyTo(chunk, 64);
+            var printer = new FakePrinter(FakePrinter.Status(), new byte[] { 1, 0 }, chunk, new byte[] { 0, 0, 0, 0, 0, 0x01 });
+
+            Assert.Equal(lot6, await printer.Communicator.CheckIsLot6ModelAsync(FakePrinter.Model));
+            Assert.True(printer.EndsInGaMode());
+        }
+    }
+}

@@ -20,6 +20,7 @@ using DeviceSettingsTool.App.Views.Component;
 using DeviceSettingsTool.Command;
 using DeviceSettingsTool.Command.Exceptions;
 using PrinterIOException = DeviceSettingsTool.Command.Exceptions.PrinterIOException;
+using Exception = System.Exception;
 
 namespace DeviceSettingsTool.App.ViewModels
 {
@@ -968,10 +969,10 @@ namespace DeviceSettingsTool.App.ViewModels
         }
 
         /// <summary>
-        /// Per-user roaming application data folder holding the ini configuration that is written,
+        /// Per-user roaming application data folder, the one of InitialSettings.yml, holding the ini configuration that is written,
         /// validated, loaded and imported.
         /// </summary>
-        private static string AppDataDirectory() => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Fabrikam\\DeviceSettingsTool");
+        private static string AppDataDirectory() => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ID.AppDataDirectory);
 
         private static bool IsSupportBLFFile(ref ModelDescription pModelInfo)
         {
@@ -981,22 +982,22 @@ namespace DeviceSettingsTool.App.ViewModels
             {
                 var Series5_Models = new char[]
                 {
-                Convert.ToChar(ModelCode._5T),
-                Convert.ToChar(ModelCode._5U),
-                Convert.ToChar(ModelCode._5V),
-                Convert.ToChar(ModelCode._5W),
-                Convert.ToChar(ModelCode._5X),
-                Convert.ToChar(ModelCode._5Y),
-                Convert.ToChar(ModelCode._5Z),
-                Convert.ToChar(ModelCode._5a),
-                Convert.ToChar(ModelCode._5b),
-                Convert.ToChar(ModelCode._5c),
-                Convert.ToChar(ModelCode._5d),
-                Convert.ToChar(ModelCode._5e),
-                Convert.ToChar(ModelCode._5f),
-                Convert.ToChar(ModelCode._5g),
-                Convert.ToChar(ModelCode._5h),
-                Convert.ToChar(ModelCode._5i)
+                Convert.ToChar(ModelCode.Code_T),
+                Convert.ToChar(ModelCode.Code_U),
+                Convert.ToChar(ModelCode.Code_V),
+                Convert.ToChar(ModelCode.Code_W),
+                Convert.ToChar(ModelCode.Code_X),
+                Convert.ToChar(ModelCode.Code_Y),
+                Convert.ToChar(ModelCode.Code_Z),
+                Convert.ToChar(ModelCode.Code_a),
+                Convert.ToChar(ModelCode.Code_b),
+                Convert.ToChar(ModelCode.Code_c),
+                Convert.ToChar(ModelCode.Code_d),
+                Convert.ToChar(ModelCode.Code_e),
+                Convert.ToChar(ModelCode.Code_f),
+                Convert.ToChar(ModelCode.Code_g),
+                Convert.ToChar(ModelCode.Code_h),
+                Convert.ToChar(ModelCode.Code_i)
                 };
                 var chrModelCode = pModelInfo.ModelCode;
                 var idx = Array.Find(Series5_Models, pModelCode => pModelCode == chrModelCode);

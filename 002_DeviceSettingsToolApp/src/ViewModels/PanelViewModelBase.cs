@@ -14,5 +14,21 @@ namespace DeviceSettingsTool.App.ViewModels
         /// one.
         /// </summary>
         public abstract IEnumerable<KeyValuePair<string, Command.Value>> AggregateConfigurations(bool isAllSettings);
+
+        /// <summary>
+        /// A panel has no disable check of its own; only tabs have one.
+        /// </summary>
+        public KeyValuePair<string, bool> AggregateDisableCheck()
+        {
+            return new KeyValuePair<string, bool>("", false);
+        }
+
+        /// <summary>
+        /// A panel's settings always apply; whether they are sent is decided by its tab.
+        /// </summary>
+        public bool IsApplySettings()
+        {
+            return true;
+        }
     }
 }

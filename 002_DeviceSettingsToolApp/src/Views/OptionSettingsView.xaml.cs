@@ -5,7 +5,7 @@ using System.Windows;
 using System.Windows.Input;
 using System.Windows.Controls;
 using ReactiveUI;
-using DeviceSettingsTool.App.Extensions;
+using DeviceSettingsTool.App.Appl.Extensions;
 using DeviceSettingsTool.App.ViewModels;
 
 namespace DeviceSettingsTool.App.Views
@@ -13,7 +13,7 @@ namespace DeviceSettingsTool.App.Views
     /// <summary>
     /// 設定のビュー
     /// </summary>
-    public partial class OptionSettingsView : Window, IViewFor<OptionSettingsViewModel>, IActivatable
+    public partial class OptionSettingsView : Window, IViewFor<OptionSettingsViewModel>, IActivatableView
     {
         /// <summary>
         /// Dialog view for the options; OK and Cancel both close the window, and only OK sets a

@@ -10,7 +10,7 @@ namespace DeviceSettingsTool.App.Views
     /// <summary>
     /// SelectItemsView.xaml の相互作用ロジック
     /// </summary>
-    public partial class SelectItemsView : Window, IViewFor<SelectItemsViewModel>, IActivatable
+    public partial class SelectItemsView : Window, IViewFor<SelectItemsViewModel>, IActivatableView
     {
         /// <summary>
         /// ViewModelのDependency property

@@ -10,7 +10,7 @@ using DeviceSettingsTool.App.ViewModels.DisplayName;
 
 namespace DeviceSettingsTool.App.Views
 {
-    public partial class SwitchToDumpModeView : Window, IViewFor<SwitchToDumpModeViewModel>, IActivatable
+    public partial class SwitchToDumpModeView : Window, IViewFor<SwitchToDumpModeViewModel>, IActivatableView
     {
         /// <summary>
         /// Backed by a dependency property so XAML bindings and the view-model observation in the
@@ -43,6 +43,7 @@ namespace DeviceSettingsTool.App.Views
         public SwitchToDumpModeView()
         {
             InitializeComponent();
+            message.Text = DisplayNameRepository.Find(ID.ConfirmDumpMode, System.Globalization.CultureInfo.CurrentCulture);
             // WhenAnyObservable follows ViewModel, so these subscriptions switch to the new view
             // model's commands if it is replaced after construction.
             this.WhenAnyObservable(v => v.ViewModel.OKCommand).Subscribe(_ =>

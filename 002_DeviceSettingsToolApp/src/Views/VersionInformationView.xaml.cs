@@ -12,7 +12,7 @@ namespace DeviceSettingsTool.App.Views
     /// <summary>
     /// VersionInformationView.xaml の相互作用ロジック
     /// </summary>
-    public partial class VersionInformationView : Window,IViewFor<VersionInformationViewModel>, IActivatable
+    public partial class VersionInformationView : Window,IViewFor<VersionInformationViewModel>, IActivatableView
     {
         public static readonly DependencyProperty ViewModelProperty = DependencyProperty.Register(nameof(ViewModel), typeof(VersionInformationViewModel), typeof(VersionInformationView), new PropertyMetadata(null));
         public VersionInformationViewModel ViewModel

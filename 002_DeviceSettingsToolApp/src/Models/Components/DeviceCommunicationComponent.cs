@@ -11,6 +11,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using DeviceSettingsTool.App.Models.Configurations;
+using Exception = System.Exception;
 
 namespace DeviceSettingsTool.App.Models.Components
 {
@@ -583,17 +584,17 @@ namespace DeviceSettingsTool.App.Models.Components
 			// neither flag is set, even if USB itself is not flagged.
 			if (communicationType.BTH && communicationType.WLAN)
 			{
-				return new ModelInfo(modelName, CommunicationType.BluetoothAndWlan, resolution, seriesCode, modelCode, printSpeeds);
+				return new ModelInfo(modelName, CommunicationType.BTHWLAN, resolution, seriesCode, modelCode, printSpeeds);
 			}
 			else if (communicationType.BTH)
 			{
-				return new ModelInfo(modelName, CommunicationType.Bluetooth, resolution, seriesCode, modelCode, printSpeeds);
+				return new ModelInfo(modelName, CommunicationType.BTH, resolution, seriesCode, modelCode, printSpeeds);
 			}
 			else if (communicationType.WLAN)
 			{
-				return new ModelInfo(modelName, CommunicationType.Wlan, resolution, seriesCode, modelCode, printSpeeds);
+				return new ModelInfo(modelName, CommunicationType.WLAN, resolution, seriesCode, modelCode, printSpeeds);
 			}
-			return new ModelInfo(modelName, CommunicationType.Usb, resolution, seriesCode, modelCode, printSpeeds);
+			return new ModelInfo(modelName, CommunicationType.USBOnly, resolution, seriesCode, modelCode, printSpeeds);
 		}
 
 		/// <summary>

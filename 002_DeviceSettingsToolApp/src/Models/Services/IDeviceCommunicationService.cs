@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using DeviceSettingsTool.App.Models.Configurations;
-using DeviceSettingsTool.App.Models.Repositories;
 using DeviceSettingsTool.App.ViewModels;
 using DeviceSettingsTool.Command;
-using DeviceSettingsTool.Command.Command;
 
 namespace DeviceSettingsTool.App.Models.Services
 {

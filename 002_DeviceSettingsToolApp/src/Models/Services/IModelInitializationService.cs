@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using DeviceSettingsTool.App.Models.Configurations;
-using DeviceSettingsTool.App.Models.Repositories;
-using DeviceSettingsTool.App.ViewModels.Views;
 using DeviceSettingsTool.Command;
 
 namespace DeviceSettingsTool.App.Models.Services

@@ -2,8 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Collections.Concurrent;
 using System.Reactive.Linq;
-using DeviceSettingsTool.App.Views.Services;
-using DeviceSettingsTool.App.Views.Properties;
 using DeviceSettingsTool.App.Models.Services;
 using DeviceSettingsTool.Command;
 using DeviceSettingsTool.App.Models.Configurations;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Reactive.Linq;
 using System.Windows;
 using DeviceSettingsTool.App.Models.Services;
-using DeviceSettingsTool.App.Views.Services;
 using DeviceSettingsTool.App.Models.Configurations;
 using DeviceSettingsTool.Command;
 

@@ -44,8 +44,7 @@ namespace DeviceSettingsTool.App
             new MessageDialogServiceHolder().SetService(new MessageDialogService());
             new CheckBoxsDialogServiceHolder().SetService(new CheckBoxsDialogService());
             new InitialSettingsServiceHolder().SetService(new InitialSettingsComponent());
-            DirectoryUtils.SafeCreateDirectory(Path.Combine(
-                Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ID.AppDataDirectory));
+            DirectoryUtils.SafeCreateDirectory(MainViewModel.AppDataDirectory());
 
             MainViewModel viewModel;
             try

@@ -972,7 +972,7 @@ namespace DeviceSettingsTool.App.ViewModels
         /// Per-user roaming application data folder, the one of InitialSettings.yml, holding the ini configuration that is written,
         /// validated, loaded and imported.
         /// </summary>
-        private static string AppDataDirectory() => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ID.AppDataDirectory);
+        internal static string AppDataDirectory() => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ID.AppDataDirectory);
 
         private static bool IsSupportBLFFile(ref ModelDescription pModelInfo)
         {

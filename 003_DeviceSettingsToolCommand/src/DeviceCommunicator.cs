@@ -42,6 +42,15 @@ namespace DeviceSettingsTool.Command
 
         #region Properties and initialize
         /// <summary>
+        /// The print log is decoded with code page 932, which .NET has only once the code-pages
+        /// provider is registered.
+        /// </summary>
+        static DeviceCommunicator()
+        {
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+        }
+
+        /// <summary>
         /// VacuumRead is used only to drain leftover input, while Reader is used for the replies to
         /// commands.
         /// </summary>

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
@@ -116,6 +117,20 @@ namespace DeviceSettingsTool.Command.Tests
             var printer = new FakePrinter(FakePrinter.Status(), new byte[] { (byte)text.Length, 0 }, text);
 
             await Assert.ThrowsAsync<CheckPrinterInfoException>(() => printer.Communicator.CheckPrinterInfoAsync(new[] { "Serial Number" }, FakePrinter.Model));
+        }
+
+        [Fact]
+        public async Task FetchPrintLog_SavesTheLogDecodedFromCodePage932()
+        {
+            var path = Path.GetTempFileName();
+            var log = new byte[] { 0x31, 0x2c, 0x88, 0xf3, 0x8d, 0xfc, 0x0d, 0x0a };    // "1,印刷\r\n" in code page 932
+            var printer = new FakePrinter(FakePrinter.Status(), new byte[] { 1, 0, 0x01 }, new byte[] { (byte)log.Length, 0, 0, 0 }, log);
+
+            Assert.True(await printer.Communicator.FetchPrintLogAsync(path, FakePrinter.Model));
+
+            Assert.Equal("1,印刷\r\n", File.ReadAllText(path));
+            Assert.True(printer.EndsInGaMode());
+            File.Delete(path);
         }
 
         [Theory]

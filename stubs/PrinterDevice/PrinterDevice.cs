@@ -205,7 +205,7 @@ namespace PrinterStandIn
             for (int i = _settings.Count - 1; i >= 0; i--)
             {
                 byte[] data = _settings[i].Value;
-                if (_settings[i].Key == group && data.Length > key.Length && data.Take(key.Length).SequenceEqual(key) && (!oneByte || data.Length == key.Length + 1))
+                if (_settings[i].Key == group && data.Length >= key.Length && data.Take(key.Length).SequenceEqual(key) && (!oneByte || data.Length == key.Length + 1))
                     return data;
             }
             string name = group + " " + string.Join(" ", key.Select(x => x.ToString("x2")));

@@ -33,6 +33,16 @@ namespace DeviceSettingsTool.Command.Tests
         }
 
         [Fact]
+        public async Task UpdateSettings_SetsTheClockWithoutReadingItBack()
+        {
+            var printer = new FakePrinter(FakePrinter.Status());
+
+            Assert.True(await printer.Communicator.UpdateSettingsAsync(new[] { Setting("SetClock", "20991231235959") }, FakePrinter.Model));
+
+            Assert.True(printer.HasSent(new byte[] { 0x1b, 0x69, 0x11, 0x55, 0x44, 0x01, 0x0e, 0x00 }.Concat(Encoding.ASCII.GetBytes("20991231235959")).ToArray()));
+        }
+
+        [Fact]
         public async Task Operations_RefuseAPrinterOfAnotherModel()
         {
             var printer = new FakePrinter(FakePrinter.Status('4', 'H'), new byte[] { 0, 0, 0x01 });

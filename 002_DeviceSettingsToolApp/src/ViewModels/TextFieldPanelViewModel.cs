@@ -87,7 +87,8 @@ namespace DeviceSettingsTool.App.ViewModels
                         {
                             break;
                         }
-                        defaultText = setting.Value.AsString();
+                        // A saved empty text reads back as no value, which the Text setter can't take.
+                        defaultText = setting.Value.AsString() ?? "";
                         break;
                     }
                 }

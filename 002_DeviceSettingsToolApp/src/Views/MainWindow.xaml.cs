@@ -196,6 +196,7 @@ namespace DeviceSettingsTool.App.Views
                 {
                     ProgressView windowInProgress = new ProgressView(task, Find("ApplySettings"), Find("DeviceSettings"));
                     windowInProgress.Owner = this;
+                    windowInProgress.ShowDialog();
                 });
 
             this.WhenAnyObservable(x => x.ViewModel.CheckPrinterInfoCommand)
@@ -407,6 +408,16 @@ namespace DeviceSettingsTool.App.Views
                 button2.ContextMenu.IsOpen = true;
                 e.Handled = true;
             }
+        }
+
+        /// <summary>
+        /// Refreshes the printer list as it opens, so printers added or removed in Windows are seen
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void Printers_DropDownOpened(object sender, EventArgs e)
+        {
+            ViewModel.UpdatePrinterList();
         }
 
         /// <summary>

@@ -5,8 +5,6 @@
  * writes 1 or 0 into index 7, the last byte of the static update template.
  */
 using System.Collections.Generic;
-using System.Linq;
-using DeviceSettingsTool.Command.Exceptions;
 
 namespace DeviceSettingsTool.Command.SettingCommands
 {
@@ -30,21 +28,12 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public string ParseResponse(IEnumerable<byte> data, ModelInfo modelInfo)
         {
-            var rt = data.ToList();
-            if ((rt.Count != FetchingSize || !Parameter.ContainsKey(rt[ParamFetchPosition])))
-                throw new InvalidResponseException(nameof(SavePrinterPrintLogCommand));
-
-            return Parameter[rt[ParamFetchPosition]];
+            return CommonOptions.ParseResponseNoDefault(data, FetchingSize, ParamFetchPosition, Parameter, nameof(SavePrinterPrintLogCommand));
         }
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var cmd = _updatingCommand;
-
-            if (!Parameter.ContainsValue(value.ToString()))
-                throw new InvalidResponseException(nameof(SavePrinterPrintLogCommand));
-            cmd[ParamUpdatePosition] = Parameter.First(x => (Value)x.Value == value).Key;
-            return cmd;
+            return CommonOptions.UpdatingCommand(value, ParamUpdatePosition, _updatingCommand, Parameter, nameof(SavePrinterPrintLogCommand));
         }
     }
 }

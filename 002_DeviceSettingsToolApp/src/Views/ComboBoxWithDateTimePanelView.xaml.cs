@@ -117,7 +117,7 @@ namespace DeviceSettingsTool.App.Views
 
         private void TextBox_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            var vm = textBox?.DataContext as DateTimePanelViewModel;
+            var vm = textBox?.DataContext as ComboBoxWithDateTimePanelViewModel;
             switch (e.Key)
             {
                 case Key.Up:
@@ -146,7 +146,7 @@ namespace DeviceSettingsTool.App.Views
         {
             // Every segment steps the view model held as the DataContext of textBox, not that of
             // the focused segment.
-            var vm = textBox?.DataContext as DateTimePanelViewModel;
+            var vm = textBox?.DataContext as ComboBoxWithDateTimePanelViewModel;
             switch (e.Key)
             {
                 case Key.Up:
@@ -179,7 +179,7 @@ namespace DeviceSettingsTool.App.Views
 
         private void minute_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            var vm = textBox?.DataContext as DateTimePanelViewModel;
+            var vm = textBox?.DataContext as ComboBoxWithDateTimePanelViewModel;
             switch (e.Key)
             {
                 case Key.Up:
@@ -212,7 +212,7 @@ namespace DeviceSettingsTool.App.Views
 
         private void second_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            var vm = textBox?.DataContext as DateTimePanelViewModel;
+            var vm = textBox?.DataContext as ComboBoxWithDateTimePanelViewModel;
             switch (e.Key)
             {
                 case Key.Up:
@@ -244,7 +244,7 @@ namespace DeviceSettingsTool.App.Views
         }
         private void ampm_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            var vm = textBox?.DataContext as DateTimePanelViewModel;
+            var vm = textBox?.DataContext as ComboBoxWithDateTimePanelViewModel;
             switch (e.Key)
             {
                 case Key.Up:
@@ -299,24 +299,28 @@ namespace DeviceSettingsTool.App.Views
         /// </summary>
         private void hour_GotFocus(object sender, RoutedEventArgs e)
         {
+            (VM as ComboBoxWithDateTimePanelViewModel)?.FocusHour();
             hour.SelectAll();
             dispatcherTimer.Stop();
         }
 
         private void minute_GotFocus(object sender, RoutedEventArgs e)
         {
+            (VM as ComboBoxWithDateTimePanelViewModel)?.FocusMinute();
             minute.SelectAll();
             dispatcherTimer.Stop();
         }
 
         private void second_GotFocus(object sender, RoutedEventArgs e)
         {
+            (VM as ComboBoxWithDateTimePanelViewModel)?.FocusSecond();
             second.SelectAll();
             dispatcherTimer.Stop();
         }
 
         private void ampm_GotFocus(object sender, RoutedEventArgs e)
         {
+            (VM as ComboBoxWithDateTimePanelViewModel)?.FocusAMPM();
             ampm.SelectAll();
             dispatcherTimer.Stop();
         }

@@ -275,21 +275,25 @@ namespace DeviceSettingsTool.App.Views
         /// </summary>
         private void hour_GotFocus(object sender, RoutedEventArgs e)
         {
+            (VM as DateTimePanelViewModel)?.FocusHour();
             hour.SelectAll();
             dispatcherTimer.Stop();
         }
         private void minute_GotFocus(object sender, RoutedEventArgs e)
         {
+            (VM as DateTimePanelViewModel)?.FocusMinute();
             minute.SelectAll();
             dispatcherTimer.Stop();
         }
         private void second_GotFocus(object sender, RoutedEventArgs e)
         {
+            (VM as DateTimePanelViewModel)?.FocusSecond();
             second.SelectAll();
             dispatcherTimer.Stop();
         }
         private void ampm_GotFocus(object sender, RoutedEventArgs e)
         {
+            (VM as DateTimePanelViewModel)?.FocusAMPM();
             ampm.SelectAll(); dispatcherTimer.Stop();
         }
 

@@ -360,6 +360,7 @@ namespace DeviceSettingsTool.Command
                 try
                 {
                     Vacuum();
+                    Writer.Write(new byte[]{0x1b, 0x69, 0x61, 0x01});    //Printer To PT Mode  ESC i a 1
 
                     //Read Setting Commands, SavePrinterPrintLog and check it is Enable/Disable.
                     ISettingCommand settingCmd = generator.SettingCommand("SavePrinterPrintLog");
@@ -386,11 +387,12 @@ namespace DeviceSettingsTool.Command
                         // The log length is read through BitConverter, so it uses the platform's
                         // byte order. On little-endian machines the first byte is the lowest one.
                         UInt32 logFileSize = BitConverter.ToUInt32(Reader.ReadBytes(cmd.ReadLengthSize), 0);
-                        // The whole log transfer has five seconds. After that the loop stops and
-                        // the file keeps whatever was written so far, without raising an error.
+                        // The whole log transfer has five seconds. After that the loop stops, and
+                        // a log that is not whole by then fails the call.
                         Int32 endTime = Environment.TickCount + 5000;
                         Int32 readSize = 256;
                         Int32 totalRead = 0;
+                        Decoder decoder = Encoding.GetEncoding(932).GetDecoder();
 
                         using (StreamWriter writer = new StreamWriter(filePath))
                         {
@@ -402,24 +404,27 @@ namespace DeviceSettingsTool.Command
                                 if (logFileSize - totalRead > readSize)
                                 {
                                     Byte[] readData = Reader.ReadBytes(readSize);
-                                    // Each block is decoded with code page 932 on its own, so the
-                                    // block boundaries fall on raw byte offsets, not character
-                                    // boundaries.
-                                    Char[] logdata = Encoding.GetEncoding(932).GetString(readData).ToCharArray();
+                                    // One code page 932 decoder reads every block, so a character
+                                    // split by a block boundary is kept for the next block.
+                                    Char[] logdata = new Char[decoder.GetCharCount(readData, 0, readData.Length)];
+                                    decoder.GetChars(readData, 0, readData.Length, logdata, 0);
                                     writer.Write(logdata);
-                                    totalRead += readSize;
+                                    totalRead += readData.Length;
                                 }
                                 else
                                 {
                                     Byte[] readData = Reader.ReadBytes((Int32)(logFileSize - totalRead));
-                                    Char[] logdata = Encoding.GetEncoding(932).GetString(readData).ToCharArray();
+                                    Char[] logdata = new Char[decoder.GetCharCount(readData, 0, readData.Length)];
+                                    decoder.GetChars(readData, 0, readData.Length, logdata, 0);
                                     writer.Write(logdata);
-                                    totalRead += (Int32)logFileSize;
+                                    totalRead += readData.Length;
                                 }
 
                                 if (totalRead >= logFileSize)
                                     break;
                             }
+                            if (totalRead < logFileSize)
+                                throw new PrinterIOException("Too short fetcheddata.");
                         }
                     }
                     catch (Exception)
@@ -762,6 +767,8 @@ namespace DeviceSettingsTool.Command
                         pReadSize = (Int32)(unReadLength - pCurReadSize);
 
                     Result = Reader.Read(fetchedData, 0, pReadSize);
+                    if (0 == Result)
+                        throw new CheckPrinterInfoException("CheckPrinterInfoAsync read out data is too short");
                     pCurReadSize += Result;
 
 

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -130,6 +131,15 @@ namespace DeviceSettingsTool.Command.Tests
         }
 
         [Fact]
+        public async Task CheckPrinterInfo_FailsWhenTheTextEndsBeforeItsLength()
+        {
+            var text = Encoding.ASCII.GetBytes("Version: 1.04\n");
+            var printer = new FakePrinter(FakePrinter.Status(), new byte[] { 40, 0 }, text);
+
+            await Assert.ThrowsAsync<CheckPrinterInfoException>(() => printer.Communicator.CheckPrinterInfoAsync(new[] { "Version" }, FakePrinter.Model).WaitAsync(TimeSpan.FromSeconds(10)));
+        }
+
+        [Fact]
         public async Task FetchPrintLog_SavesTheLogDecodedFromCodePage932()
         {
             var path = Path.GetTempFileName();
@@ -139,6 +149,31 @@ namespace DeviceSettingsTool.Command.Tests
             Assert.True(await printer.Communicator.FetchPrintLogAsync(path, FakePrinter.Model));
 
             Assert.Equal("1,印刷\r\n", File.ReadAllText(path));
+            Assert.True(printer.HasSent(0x1b, 0x69, 0x61, 0x01, 0x1b, 0x69, 0x58, 0x67));
+            Assert.True(printer.EndsInGaMode());
+            File.Delete(path);
+        }
+
+        [Fact]
+        public async Task FetchPrintLog_KeepsACharacterSplitBetweenTwoBlocks()
+        {
+            var path = Path.GetTempFileName();
+            var log = Enumerable.Repeat((byte)0x31, 255).Concat(new byte[] { 0x88, 0xf3, 0x0d, 0x0a }).ToArray();    // "印" at bytes 255 and 256
+            var printer = new FakePrinter(FakePrinter.Status(), new byte[] { 1, 0, 0x01 }, BitConverter.GetBytes((uint)log.Length), log);
+
+            Assert.True(await printer.Communicator.FetchPrintLogAsync(path, FakePrinter.Model));
+
+            Assert.Equal(new string('1', 255) + "印\r\n", File.ReadAllText(path));
+            File.Delete(path);
+        }
+
+        [Fact]
+        public async Task FetchPrintLog_FailsWhenTheLogEndsBeforeItsLength()
+        {
+            var path = Path.GetTempFileName();
+            var printer = new FakePrinter(FakePrinter.Status(), new byte[] { 1, 0, 0x01 }, new byte[] { 20, 0, 0, 0 }, Encoding.ASCII.GetBytes("1,2\r\n"));
+
+            await Assert.ThrowsAsync<ReadingDataException>(() => printer.Communicator.FetchPrintLogAsync(path, FakePrinter.Model));
             Assert.True(printer.EndsInGaMode());
             File.Delete(path);
         }

@@ -72,14 +72,14 @@ namespace DeviceSettingsTool.Command
         //Param型のデータを更新対象バイト配列に設定する
         public static byte[] UpdatingCommand(Value pValue, int pParamUpdatePosition, byte[] pUpdatingCommand, Dictionary<byte, string> pParameter, string pStrName)
         {
-            var commandBytes = pUpdatingCommand;
+            var commandBytes = pUpdatingCommand.ToArray();
             // The match is made on the value's string form, while the lookup below compares the
             // Value directly to each string. Changing how Value compares with a string affects
             // which key is chosen.
             if (pParameter.ContainsValue(pValue.ToString()))
             {
                 var key = pParameter.First(x => x.Value == pValue).Key;
-                // The caller's array is changed in place and the same array is returned.
+                // The caller's array is copied, and the copy is changed and returned.
                 commandBytes[pParamUpdatePosition] = key;
             }
             else
@@ -92,7 +92,7 @@ namespace DeviceSettingsTool.Command
         //Int型のデータを更新対象バイト配列に設定する
         public static byte[] UpdatingCommand(Value pValue, int[] pParamUpdatePosition, byte[] pUpdatingCommand, int pMinValue, int pMaxValue, int pDefaultValue)
         {
-            var commandBytes = pUpdatingCommand;
+            var commandBytes = pUpdatingCommand.ToArray();
             int intValue =0;
             if(pValue.GetValueType() == typeof(string))
             {

@@ -21,8 +21,8 @@ namespace DeviceSettingsTool.Command.SettingCommands
         public static readonly Dictionary<byte, string> Parameter = new Dictionary<byte, string> { { 0x00, "OFF" }, { 0x01, "ON" } };
 
         /// <summary>
-        /// The last byte of the 10-byte update template, which stays 0x00 until UpdatingCommand
-        /// fills it.
+        /// The last byte of the 10-byte update template. It stays 0x00, and UpdatingCommand
+        /// fills it in a copy.
         /// </summary>
         private static readonly int ParamUpdatePosition = 9;
 
@@ -81,7 +81,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
         //
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var command = _updatingCommand;
+            var command = _updatingCommand.ToArray();
 
             // The text must match exactly, including case: "ON" is accepted, while "On" is not and
             // falls through to the throw below.

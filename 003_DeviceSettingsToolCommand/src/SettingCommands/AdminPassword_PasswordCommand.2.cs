@@ -50,7 +50,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            byte[] returnValue = _updatingCommand;
+            byte[] returnValue = _updatingCommand.ToArray();
             int passValue = 0;
 
             // A string value must parse as an integer. Any other value must give an integer.

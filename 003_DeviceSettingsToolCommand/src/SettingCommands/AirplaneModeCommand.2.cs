@@ -111,7 +111,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
             // For a single interface, the value goes at byte 8 for Bluetooth or byte 7 for WLAN.
             if (modelType != CommunicationType.BTHWLAN)
             {
-                updateStrings = _updatingCommand[modelType];
+                updateStrings = _updatingCommand[modelType].ToArray();
                 updateStrings[ParamUpdatePosition[modelType]] = key;
             }
             else
@@ -120,7 +120,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
                 // one sequence, in the dictionary's key order.
                 foreach (var item in _updatingCommand.Keys)
                 {
-                    byte[] command = _updatingCommand[item];
+                    byte[] command = _updatingCommand[item].ToArray();
                     command[ParamUpdatePosition[item]] = key;
 
                     updateStrings = updateStrings.Concat(command).ToArray();

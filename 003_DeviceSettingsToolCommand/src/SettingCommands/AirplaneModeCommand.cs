@@ -130,7 +130,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
             if (modelType != CommunicationType.BTHWLAN)
             {
-                command = _updatingCommand[modelType];
+                command = _updatingCommand[modelType].ToArray();
 
                 command[ParamUpdatePosition[modelType]] = keyToSet;
             }
@@ -141,7 +141,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
                 // templates give one 17-byte sequence.
                 foreach (var item in _updatingCommand.Keys)
                 {
-                    var U_Command = _updatingCommand[item];
+                    var U_Command = _updatingCommand[item].ToArray();
                     U_Command[ParamUpdatePosition[item]] = keyToSet;
                     command = command.Concat(U_Command).ToArray();
                 }

@@ -45,9 +45,9 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            // This is the shared template, and byte 7 carries the value. The bytes match
+            // This is a copy of the shared template; byte 7 carries the value. The bytes match
             // AlignPaperLeadingEdgeCutCommand, which offers a wider set of values.
-            byte[] updateCommand = _updatingCommand;
+            byte[] updateCommand = _updatingCommand.ToArray();
             if (Parameter.ContainsValue(value.ToString()))
             {
                 byte key = Parameter.First(x => x.Value == value).Key;

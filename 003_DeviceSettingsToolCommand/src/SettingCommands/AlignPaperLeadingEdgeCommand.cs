@@ -88,7 +88,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var command = _updatingCommand;
+            var command = _updatingCommand.ToArray();
 
             // Refresh models do not throw on unmatched text; it selects the first key the table
             // enumerates.

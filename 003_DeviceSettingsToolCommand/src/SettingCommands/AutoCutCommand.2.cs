@@ -50,8 +50,8 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            // This is the shared template. Byte 7 carries the mode byte.
-            byte[] updateCommand = _updatingCommand;
+            // This is a copy of the shared template. Byte 7 carries the mode byte.
+            byte[] updateCommand = _updatingCommand.ToArray();
             if (Parameter.ContainsValue(value.ToString()))
             {
                 byte key = Parameter.First(x => x.Value == value).Key;

@@ -75,7 +75,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
         //
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var command = _updatingCommand;
+            var command = _updatingCommand.ToArray();
 
             // Matching is exact and case-sensitive, so "autocut" throws. The First lookup compares
             // the string through Value's operator ==.

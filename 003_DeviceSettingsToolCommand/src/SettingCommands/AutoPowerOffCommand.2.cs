@@ -40,11 +40,11 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            byte[] updateCommand = _updatingCommand;
+            byte[] updateCommand = _updatingCommand.ToArray();
             int setValue = 0;
 
-            // An unparsable string gives 0. An integer over 255 is cut to 0 before dividing, but a
-            // string is not.
+            // An unparsable string gives 0. An integer over 2550 is cut to 0 before dividing, like a
+            // string whose tenth is over 255.
             if (value.GetValueType() == typeof(string))
             {
                 if (!int.TryParse(value.AsString(), out setValue))
@@ -55,7 +55,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
             else
             {
                 int newValue = value.AsInteger() ?? 0;
-                setValue = newValue > byte.MaxValue ? 0 : newValue;
+                setValue = newValue > byte.MaxValue * 10 ? 0 : newValue;
             }
 
             // Integer division drops the units. For example, 35 sends 3, and 3000 gives 300, which

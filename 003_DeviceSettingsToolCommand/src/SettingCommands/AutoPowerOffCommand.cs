@@ -68,12 +68,12 @@ namespace DeviceSettingsTool.Command.SettingCommands
         //
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var command = _updatingCommand;
+            var command = _updatingCommand.ToArray();
 
             int auto_Power_Off_Val = 0;
 
             // Text that does not parse as an integer becomes 0. A non-string value that is not an
-            // Int32, or an Int32 above 255, also becomes 0.
+            // Int32, or an Int32 above 2550, also becomes 0.
             if (value.GetValueType() == typeof(string))
             {
                 if (!int.TryParse(value.AsString(), out auto_Power_Off_Val))
@@ -84,7 +84,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
             else
             {
                 int auto_Power_Off_OK = value.AsInteger() ?? 0;
-                auto_Power_Off_Val = (auto_Power_Off_OK > 255)? 0 : auto_Power_Off_OK;
+                auto_Power_Off_Val = (auto_Power_Off_OK > 2550)? 0 : auto_Power_Off_OK;
             }
 
             // Integer division truncates toward zero: 65 becomes 6, while 5 and -5 both become 0.

@@ -71,11 +71,11 @@ namespace DeviceSettingsTool.Command.SettingCommands
         //
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var command = _updatingCommand;
+            var command = _updatingCommand.ToArray();
 
             int auto_Power_Off_Val = 0;
 
-            // Non-numeric text, a value that is not an Int32, and any Int32 above 255 all become 0
+            // Non-numeric text, a value that is not an Int32, and any Int32 above 2550 all become 0
             // before scaling.
             if (value.GetValueType() == typeof(string))
             {
@@ -87,7 +87,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
             else
             {
                 int auto_Power_Off_OK = value.AsInteger() ?? 0;
-                auto_Power_Off_Val = (auto_Power_Off_OK > 255) ? 0 : auto_Power_Off_OK;
+                auto_Power_Off_Val = (auto_Power_Off_OK > 2550) ? 0 : auto_Power_Off_OK;
             }
 
             // The division truncates: 125 is sent as 12 and read back as "120", so the ones digit

@@ -69,12 +69,12 @@ namespace DeviceSettingsTool.Command.SettingCommands
         //
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var command = _updatingCommand;
+            var command = _updatingCommand.ToArray();
 
             int auto_Power_Off_Val = 0;
 
             // String input is parsed as an integer, and unparsable text becomes 0. Other input
-            // must hold an Int32, and a value above 255 or a missing integer also becomes 0.
+            // must hold an Int32, and a value above 2550 or a missing integer also becomes 0.
             if (value.GetValueType() == typeof(string))
             {
                 if (!int.TryParse(value.AsString(), out auto_Power_Off_Val))
@@ -85,7 +85,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
             else
             {
                 int auto_Power_Off_OK = value.AsInteger() ?? 0;
-                auto_Power_Off_Val = (auto_Power_Off_OK > 255) ? 0 : auto_Power_Off_OK;
+                auto_Power_Off_Val = (auto_Power_Off_OK > 2550) ? 0 : auto_Power_Off_OK;
             }
 
             // For example, 30 becomes 3 and 39 also becomes 3, so ParseResponse later reports "30"

@@ -74,7 +74,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
         //
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var command = _updatingCommand;
+            var command = _updatingCommand.ToArray();
 
             // The text must be exactly "None" or "WakeOnAC". The lookup compares the string
             // through Value's operator ==, so it matches only a Value holding that string.

@@ -40,7 +40,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            byte[] updateCommand = _updatingCommand;
+            byte[] updateCommand = _updatingCommand.ToArray();
             int setValue = 0;
 
             // An unparsable string or a missing integer gives 0. An integer over 255 is also sent

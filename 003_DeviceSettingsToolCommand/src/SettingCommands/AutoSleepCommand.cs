@@ -67,7 +67,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
         //
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var command = _updatingCommand;
+            var command = _updatingCommand.ToArray();
 
             int auto_Sleep_Val = 0;
 

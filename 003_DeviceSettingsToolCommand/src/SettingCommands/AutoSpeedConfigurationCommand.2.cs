@@ -45,8 +45,8 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            // This is the shared template. Byte 7 carries the on/off byte.
-            byte[] updateCommand = _updatingCommand;
+            // This is a copy of the shared template. Byte 7 carries the on/off byte.
+            byte[] updateCommand = _updatingCommand.ToArray();
             // Text outside the table throws and does not fall back to "Off".
             if (Parameter.ContainsValue(value.ToString()))
             {

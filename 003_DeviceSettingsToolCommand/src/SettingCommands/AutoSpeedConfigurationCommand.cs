@@ -61,9 +61,9 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            // command is the static template itself, not a copy, so the byte written below stays
-            // in that shared array and the caller receives that same array.
-            var command = _updatingCommand;
+            // command is a copy of the static template, so the byte written below stays out of
+            // that shared array and the caller receives its own array.
+            var command = _updatingCommand.ToArray();
             // "On" becomes 0x01 at index 7; any name outside Parameter, such as "Auto", throws.
             if (Parameter.ContainsValue(value.ToString()))
             {

@@ -38,12 +38,12 @@ namespace DeviceSettingsTool.Command.SettingCommands
         }
 
         /// <summary>
-        /// Returns the shared static buffer, so each call overwrites the value byte of the previous
-        /// result. Use the array before the next call.
+        /// Returns a copy of the static buffer, so a later call leaves the value byte of a previous
+        /// result as it was.
         /// </summary>
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var result = _updatingCommand;
+            var result = _updatingCommand.ToArray();
             int newValue = 0;
             if (value.GetValueType() == typeof(string))
             {

@@ -50,9 +50,9 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            // command is the shared static template, not a copy, so index 9 keeps the last value
-            // written.
-            var command = _updatingCommand;
+            // command is a copy of the shared static template, so each call returns its own
+            // array.
+            var command = _updatingCommand.ToArray();
 
             // Both branches reduce the input to an int: "30" gives 30, while "abc" and a null
             // integer both give 0.

@@ -50,9 +50,9 @@ namespace DeviceSettingsTool.Command.SettingCommands
         /// </summary>
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            // This is the shared static buffer, so the key written at index 9 remains until the
+            // This is a copy of the static buffer, so the key written at index 9 is not seen by the
             // next update.
-            var result = _updatingCommand;
+            var result = _updatingCommand.ToArray();
             if (Parameter.ContainsValue(value.ToString()))
             {
                 var key = Parameter.First(x => (Value)x.Value == value).Key;

@@ -62,9 +62,9 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            // command is the static template itself, so the written byte stays in that shared
-            // array.
-            var command = _updatingCommand;
+            // command is a copy of the static template, so the written byte stays out of that
+            // shared array.
+            var command = _updatingCommand.ToArray();
             // "100" writes 0x00 at index 9; "90" is not in the table and throws.
             if (Parameter.ContainsValue(value.ToString()))
             {

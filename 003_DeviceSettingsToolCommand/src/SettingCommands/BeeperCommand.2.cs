@@ -59,7 +59,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var result = _updatingCommand;
+            var result = _updatingCommand.ToArray();
             // "On" is not a valid value for a three-step model, and "Loud" is not valid for a
             // two-step model. Either mismatch throws.
             Dictionary<byte, String> dicRefer = IsUse3StepsDictionary(ref modelInfo) ? dicParameter3Steps : Parameter;

@@ -79,9 +79,9 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            // command is the shared static template, so index 9 keeps whichever value was written
-            // last.
-            var command = _updatingCommand;
+            // command is a copy of the shared static template, so each call returns its own
+            // array.
+            var command = _updatingCommand.ToArray();
 
             var dicTmpParameter = Parameter;
             if (IsUse3StepsDictionary(ref modelInfo))

@@ -46,12 +46,12 @@ namespace DeviceSettingsTool.Command.SettingCommands
         }
 
         /// <summary>
-        /// Writes the level into index 9 of the shared static buffer. Only "Dark", "Mid" or
+        /// Writes the level into index 9 of a copy of the static buffer. Only "Dark", "Mid" or
         /// "Bright" are accepted.
         /// </summary>
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var result = _updatingCommand;
+            var result = _updatingCommand.ToArray();
             if (Parameter.ContainsValue(value.ToString()))
             {
                 var key = Parameter.First(x => (Value)x.Value == value).Key;

@@ -64,9 +64,9 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            // command is the static template itself, not a copy, so the value byte stays in the
+            // command is a copy of the static template, so the value byte stays out of the
             // shared array.
-            var command = _updatingCommand;
+            var command = _updatingCommand.ToArray();
             if (Parameter.ContainsValue(value.ToString()))
             {
                 var paramValue = Parameter.First(x => x.Value == value).Key;

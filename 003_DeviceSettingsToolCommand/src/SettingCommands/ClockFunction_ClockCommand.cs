@@ -62,8 +62,8 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            // command is the shared static template, so index 8 keeps the last value written.
-            var command = _updatingCommand;
+            // command is a copy of the static template, so each call returns its own array.
+            var command = _updatingCommand.ToArray();
             // "Off" writes 0 at index 8; a name outside the table, such as "Auto", throws.
             if (Parameter.ContainsValue(value.ToString()))
             {

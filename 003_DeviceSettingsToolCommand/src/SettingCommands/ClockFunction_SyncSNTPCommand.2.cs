@@ -44,12 +44,12 @@ namespace DeviceSettingsTool.Command.SettingCommands
         }
 
         /// <summary>
-        /// Only "On" or "Off" are accepted. The key goes into the shared static buffer, which the
-        /// next call overwrites.
+        /// Only "On" or "Off" are accepted. The key goes into a copy of the static buffer,
+        /// which the next call leaves alone.
         /// </summary>
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var result = _updatingCommand;
+            var result = _updatingCommand.ToArray();
             if (Parameter.ContainsValue(value.ToString()))
             {
                 var key = Parameter.First(x => (Value)x.Value == value).Key;

@@ -62,9 +62,9 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            // command is the static template itself, so the written byte stays in that shared
-            // array.
-            var command = _updatingCommand;
+            // command is a copy of the static template, so the written byte stays out of that
+            // shared array.
+            var command = _updatingCommand.ToArray();
             // "On" writes 1 at index 8; any other name throws.
             if (Parameter.ContainsValue(value.ToString()))
             {

@@ -38,11 +38,11 @@ namespace DeviceSettingsTool.Command.SettingCommands
         }
 
         /// <summary>
-        /// Returns the shared static buffer, so each call overwrites the value byte at index 8.
+        /// Returns a copy of the static buffer, so each call sets index 8 of its own array.
         /// </summary>
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var result = _updatingCommand;
+            var result = _updatingCommand.ToArray();
             int newValue = 0;
             if (value.GetValueType() == typeof(string))
             {

@@ -50,8 +50,8 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            // command is the shared static template, so index 8 keeps the last value written.
-            var command = _updatingCommand;
+            // command is a copy of the static template, so each call returns its own array.
+            var command = _updatingCommand.ToArray();
 
             // Both branches reduce the input to an int: "9" gives 9, while "x" and a null integer
             // both give 0.

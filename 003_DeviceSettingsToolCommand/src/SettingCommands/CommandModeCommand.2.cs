@@ -53,12 +53,12 @@ namespace DeviceSettingsTool.Command.SettingCommands
         }
 
         /// <summary>
-        /// The mode name must match a table string exactly. The key goes into index 5 of the shared
-        /// static buffer.
+        /// The mode name must match a table string exactly. The key goes into index 5 of a copy of
+        /// the static buffer.
         /// </summary>
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var result = _updatingCommand;
+            var result = _updatingCommand.ToArray();
             if (Parameter.ContainsValue(value.ToString()))
             {
                 var key = Parameter.First(x => (Value)x.Value == value).Key;

@@ -71,9 +71,9 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            // command is the static template itself, not a copy, so the mode byte stays in the
+            // command is a copy of the static template, so the mode byte stays out of the
             // shared array.
-            var command = _updatingCommand;
+            var command = _updatingCommand.ToArray();
             // "Raster" writes 0x01 at index 5; a name with different spelling or case, such as
             // "raster", throws.
             if (Parameter.ContainsValue(value.ToString()))

@@ -45,12 +45,12 @@ namespace DeviceSettingsTool.Command.SettingCommands
         }
 
         /// <summary>
-        /// Only "Off" or "On" are accepted. The result is the shared static buffer, which the next
-        /// call overwrites.
+        /// Only "Off" or "On" are accepted. The result is a copy of the static buffer, which the
+        /// next call leaves alone.
         /// </summary>
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var result = _updatingCommand;
+            var result = _updatingCommand.ToArray();
             if (Parameter.ContainsValue(value.ToString()))
             {
                 var key = Parameter.First(x => (Value)x.Value == value).Key;

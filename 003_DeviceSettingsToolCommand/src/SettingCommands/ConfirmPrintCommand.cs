@@ -63,8 +63,8 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            // command is the shared static template, so index 9 keeps the last value written.
-            var command = _updatingCommand;
+            // command is a copy of the static template, so each call returns its own array.
+            var command = _updatingCommand.ToArray();
             // "Off" writes 0x00 at index 9; "Yes" is not in the table and throws.
             if (Parameter.ContainsValue(value.ToString()))
             {

@@ -50,12 +50,12 @@ namespace DeviceSettingsTool.Command.SettingCommands
         }
 
         /// <summary>
-        /// The name must match a table string exactly. The key is written into the shared static
-        /// buffer, which the next call overwrites.
+        /// The name must match a table string exactly. The key is written into a copy of the static
+        /// buffer, which the next call leaves alone.
         /// </summary>
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var result = _updatingCommand;
+            var result = _updatingCommand.ToArray();
             if (Parameter.ContainsValue(value.ToString()))
             {
                 var key = Parameter.First(x => (Value)x.Value == value).Key;

@@ -64,9 +64,9 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            // command is the static template itself, not a copy, so the written byte stays in the
+            // command is a copy of the static template, so the written byte stays out of the
             // shared array.
-            var command = _updatingCommand;
+            var command = _updatingCommand.ToArray();
             // "PrinterSettings" writes 0x01 at index 7; a name outside the table throws.
             if (Parameter.ContainsValue(value.ToString()))
             {

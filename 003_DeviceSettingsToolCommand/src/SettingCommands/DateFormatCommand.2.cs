@@ -59,11 +59,11 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         /// <summary>
         /// Input that is not one of the twelve sample strings throws. A valid key goes into index 9
-        /// of the shared static buffer.
+        /// of a copy of the static buffer.
         /// </summary>
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var result = _updatingCommand;
+            var result = _updatingCommand.ToArray();
             if (Parameter.ContainsValue(value.ToString()))
             {
                 var key = Parameter.First(x => (Value)x.Value == value).Key;

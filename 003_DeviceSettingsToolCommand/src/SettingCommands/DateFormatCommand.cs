@@ -75,7 +75,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            byte[] commandData = _updatingCommand;
+            byte[] commandData = _updatingCommand.ToArray();
 
             // Only an exact match on one of the sample strings is accepted: "2099/1/31" gives code
             // 8, while "2099/1/1" throws the same exception type used for bad replies.

@@ -49,7 +49,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
         /// </summary>
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var result = _updatingCommand;
+            var result = _updatingCommand.ToArray();
             var num = 0;
             
             if (value.GetValueType() == typeof(string))
@@ -69,8 +69,8 @@ namespace DeviceSettingsTool.Command.SettingCommands
             if(num > 999) num = 1;
             
             var param =  SettingCommandCalculation.ConvertIntIntoLoHi(num);
-            // Writes straight into the shared static template, so every returned array is the same
-            // instance and holds the last count written.
+            // Writes into a copy of the shared static template, so every returned array is a new
+            // instance and holds its own count.
             for (var i = 0; i < ParamUpdatePosition.Length; i++) {
                 result[ParamUpdatePosition[i]] = param[i];
             }

@@ -56,7 +56,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            byte[] commandData = _updatingCommand;
+            byte[] commandData = _updatingCommand.ToArray();
             int updateValue = 0;
             // A string value is parsed as an integer and falls back to 1 when parsing fails, as
             // with "abc"; any other value uses AsInteger and also falls back to 1 when that gives

@@ -56,12 +56,12 @@ namespace DeviceSettingsTool.Command.SettingCommands
         /// </summary>
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var result = _updatingCommand;
+            var result = _updatingCommand.ToArray();
             if (Parameter.ContainsValue(value.ToString()))
             {
                 var key = Parameter.First(x => (Value) x.Value == value).Key;
-                // The step byte lands at index 7, the trailing zero of the shared static template,
-                // which the next call overwrites.
+                // The step byte lands at index 7, the trailing zero of a copy of the static
+                // template, which the next call leaves alone.
                 result[ParamUpdatePosition] = key;
                 return result;
             }

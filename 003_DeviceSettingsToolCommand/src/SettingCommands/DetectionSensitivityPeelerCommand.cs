@@ -63,7 +63,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            byte[] commandData = _updatingCommand;
+            byte[] commandData = _updatingCommand.ToArray();
 
             // For example, "+1" finds code 3, which replaces the final zero of the update command,
             // while "3" or "+3" throws.

@@ -61,12 +61,12 @@ namespace DeviceSettingsTool.Command.SettingCommands
         /// </summary>
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var result = _updatingCommand;
+            var result = _updatingCommand.ToArray();
             if (Parameter.ContainsValue(value.ToString()))
             {
                 var key = Parameter.First(x => (Value) x.Value == value).Key;
-                // Index 7 is the template's final byte; the array is a shared static, so the
-                // returned reference changes on later calls.
+                // Index 7 is the template's final byte; the array is a fresh copy, so the
+                // returned reference does not change on later calls.
                 result[ParamUpdatePosition] = key;
                 return result;
             }

@@ -61,12 +61,12 @@ namespace DeviceSettingsTool.Command.SettingCommands
         /// </summary>
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var result = _updatingCommand;
+            var result = _updatingCommand.ToArray();
             if (Parameter.ContainsValue(value.ToString()))
             {
                 var key = Parameter.First(x => (Value) x.Value == value).Key;
-                // Overwrites index 7 of the shared static template; callers holding an earlier
-                // result see the new byte.
+                // Overwrites index 7 of a copy of the static template; callers holding an earlier
+                // result keep their byte.
                 result[ParamUpdatePosition] = key;
                 return result;
             }

@@ -74,7 +74,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            byte[] commandData = _updatingCommand;
+            byte[] commandData = _updatingCommand.ToArray();
 
             // For example, "+5" writes 133 at offset 7, while "6" throws because it is not among
             // the labels.

@@ -58,7 +58,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
 
-            var result = _updatingCommand;
+            var result = _updatingCommand.ToArray();
             var sendingText = (value == null) ? "" : value.ToString();
             var dataBytes = Encoding.ASCII.GetBytes(sendingText);
             // Example: "ABC" gives 3 + 2 = 5, written as 0x05, 0x00.
@@ -72,7 +72,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
             result[ParamUpdateSizePosition[0]] = itemSizeBytes[0];
             result[ParamUpdateSizePosition[1]] = itemSizeBytes[1];
 
-            // The header is the shared static template with its size bytes just overwritten; the
+            // The header is a copy of the static template with its size bytes just overwritten; the
             // text follows it in a new array.
             return result.Concat(dataBytes).ToArray();
         }

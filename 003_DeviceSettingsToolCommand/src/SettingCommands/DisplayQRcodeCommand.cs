@@ -69,7 +69,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            byte[] commandData = _updatingCommand;
+            byte[] commandData = _updatingCommand.ToArray();
 
             // QR code data from value
             var qrcode = value == null ? "" : value.ToString();

@@ -53,11 +53,11 @@ namespace DeviceSettingsTool.Command.SettingCommands
         /// </summary>
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var result = _updatingCommand;
+            var result = _updatingCommand.ToArray();
             if (Parameter.ContainsValue(value.ToString()))
             {
                 var key = Parameter.First(x => (Value) x.Value == value).Key;
-                // Index 9 is the last byte of the shared static template, overwritten on every
+                // Index 9 is the last byte of a copy of the static template, written on every
                 // call.
                 result[ParamUpdatePosition] = key;
                 return result;

@@ -54,12 +54,12 @@ namespace DeviceSettingsTool.Command.SettingCommands
         /// </summary>
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var result = _updatingCommand;
+            var result = _updatingCommand.ToArray();
             if (Parameter.ContainsValue(value.ToString()))
             {
                 var key = Parameter.First(x => (Value) x.Value == value).Key;
-                // The code goes into index 9, the trailing byte of the shared static template; the
-                // returned array is that same instance.
+                // The code goes into index 9, the trailing byte of a copy of the static template;
+                // the returned array is that copy.
                 result[ParamUpdatePosition] = key;
                 return result;
             }

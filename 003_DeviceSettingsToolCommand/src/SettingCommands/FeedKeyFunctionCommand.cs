@@ -62,7 +62,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            byte[] commandData = _updatingCommand;
+            byte[] commandData = _updatingCommand.ToArray();
 
             // For example, "Cut" finds code 4 and "ProgramSettings" finds code 1, and either one
             // replaces the final byte of the update command.

@@ -68,9 +68,9 @@ namespace DeviceSettingsTool.Command.SettingCommands
                 throw new InvalidResponseException(nameof(FeedKeyFunction_FilePathCommand));
             }
 
-            // The size is written into the shared static header, then the file bytes are appended
-            // in a new array.
-            var result = _updatingCommand;
+            // The size is written into a copy of the static header, then the file bytes are
+            // appended in a new array.
+            var result = _updatingCommand.ToArray();
             var param =  SettingCommandCalculation.ConvertIntIntoLoHi(num_registration_data_size);
             result[ParamUpdateSizePosition[0]] = param[0];
             result[ParamUpdateSizePosition[1]] = param[1];

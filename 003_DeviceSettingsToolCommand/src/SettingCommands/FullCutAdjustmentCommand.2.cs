@@ -54,12 +54,12 @@ namespace DeviceSettingsTool.Command.SettingCommands
         /// </summary>
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var result = _updatingCommand;
+            var result = _updatingCommand.ToArray();
             if (Parameter.ContainsValue(value.ToString()))
             {
                 var key = Parameter.First(x => (Value) x.Value == value).Key;
-                // Writes the code into index 8, the last byte of the shared static template, so
-                // earlier results change too.
+                // Writes the code into index 8, the last byte of a copy of the static template, so
+                // earlier results stay as they were.
                 result[ParamUpdatePosition] = key;
                 return result;
             }

@@ -68,7 +68,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            byte[] commandData = _updatingCommand;
+            byte[] commandData = _updatingCommand.ToArray();
 
             // For example, "-1" finds code 121; "1" without its plus sign throws.
             if (Parameter.ContainsValue(value.ToString()))

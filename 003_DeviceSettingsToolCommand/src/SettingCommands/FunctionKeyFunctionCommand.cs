@@ -61,7 +61,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            byte[] commandData = _updatingCommand;
+            byte[] commandData = _updatingCommand.ToArray();
 
             // For example, "PrintTemplate" finds code 2, which becomes the last byte of the update
             // command; an unknown label throws.

@@ -68,9 +68,9 @@ namespace DeviceSettingsTool.Command.SettingCommands
                 throw new InvalidResponseException(nameof(FunctionKeyFunction_FilePathCommand));
             }
 
-            // The header is the shared static template; its size bytes are overwritten on each
+            // The header is a copy of the static template; its size bytes are written on each
             // call.
-            var result = _updatingCommand;
+            var result = _updatingCommand.ToArray();
             var param =  SettingCommandCalculation.ConvertIntIntoLoHi(num_registration_data_size);
             result[ParamUpdateSizePosition[0]] = param[0];
             result[ParamUpdateSizePosition[1]] = param[1];

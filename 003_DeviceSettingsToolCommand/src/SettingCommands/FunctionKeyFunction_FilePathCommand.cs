@@ -85,7 +85,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
             // The header is filled in only after the file has passed both checks, with offsets 5
             // and 6 taking the two bytes from ConvertIntIntoLoHi.
-            byte[] commandData = _updatingCommand;
+            byte[] commandData = _updatingCommand.ToArray();
             byte[] byteLoHi = SettingCommandCalculation.ConvertIntIntoLoHi(payloadSize);
             commandData[ParamUpdateSizePosition[0]] = byteLoHi[0];
             commandData[ParamUpdateSizePosition[1]] = byteLoHi[1];

@@ -55,11 +55,11 @@ namespace DeviceSettingsTool.Command.SettingCommands
         /// </summary>
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var result = _updatingCommand;
+            var result = _updatingCommand.ToArray();
             if (Parameter.ContainsValue(value.ToString()))
             {
                 var key = Parameter.First(x => (Value) x.Value == value).Key;
-                // Index 8 is the final byte of the shared static template and is overwritten on
+                // Index 8 is the final byte of a copy of the static template and is written on
                 // each call.
                 result[ParamUpdatePosition] = key;
                 return result;

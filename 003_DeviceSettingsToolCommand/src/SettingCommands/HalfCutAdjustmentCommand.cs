@@ -2,7 +2,7 @@
  * Translates the half-cut adjustment between printer bytes and the offsets "-2" to "+2".
  * FetchingCommand returns a fixed query, and ParseResponse reads the third byte of a three-byte
  * reply through Parameter. UpdatingCommand finds the byte for the given offset, writes it into
- * index 8 of the static update template, and returns that same array.
+ * index 8 of a copy of the static update template, and returns that copy.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -63,7 +63,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var cmd = _updatingCommand;
+            var cmd = _updatingCommand.ToArray();
                 
             if (!Parameter.ContainsValue(value.ToString()))
                 throw new InvalidResponseException(nameof(HalfCutAdjustmentCommand));

@@ -55,7 +55,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var cmd = _updatingCommand;
+            var cmd = _updatingCommand.ToArray();
 
             // Only the display names listed in Parameter are accepted. Any other value throws.
             if (Parameter.ContainsValue(value.ToString()))

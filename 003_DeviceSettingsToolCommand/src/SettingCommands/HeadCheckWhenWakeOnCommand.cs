@@ -1,7 +1,7 @@
 /*
  * Reads and sets whether the head check on wake-up is "Off" or "On". ParseResponse looks up the
  * third byte of a three-byte reply in Parameter. An update writes 0 or 1 into index 7, the last
- * byte of the static update template, and returns that array.
+ * byte of a copy of the static update template, and returns that copy.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -47,7 +47,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var cmd = _updatingCommand;
+            var cmd = _updatingCommand.ToArray();
                 
             if (!Parameter.ContainsValue(value.ToString()))
                 throw new InvalidResponseException(nameof(HeadCheckWhenWakeOnCommand));

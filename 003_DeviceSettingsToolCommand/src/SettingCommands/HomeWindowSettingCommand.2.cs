@@ -56,7 +56,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var cmd = _updatingCommand;
+            var cmd = _updatingCommand.ToArray();
 
             // Names are matched exactly against Parameter values. Anything else throws.
             if (Parameter.ContainsValue(value.ToString()))

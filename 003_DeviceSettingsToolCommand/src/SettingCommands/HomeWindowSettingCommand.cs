@@ -1,8 +1,8 @@
 /*
  * Reads and sets which home screen the printer shows: "Status", "List" or "Data", coded 0 to 2.
  * ParseResponse maps the third byte of a three-byte reply through Parameter. UpdatingCommand finds
- * the code for the given text, places it at index 9 (the last byte of the static update template),
- * and returns that array.
+ * the code for the given text, places it at index 9 (the last byte of the update template) of a
+ * copy of the static template, and returns that copy.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -51,7 +51,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var cmd = _updatingCommand;
+            var cmd = _updatingCommand.ToArray();
                 
             if (!Parameter.ContainsValue(value.ToString()))
                 throw new InvalidResponseException(nameof(HomeWindowSettingCommand));

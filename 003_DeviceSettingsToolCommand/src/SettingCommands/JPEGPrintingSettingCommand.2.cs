@@ -54,7 +54,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var cmd = _updatingCommand;
+            var cmd = _updatingCommand.ToArray();
 
             // Only "SimpleBinary" and "ErrorDiffusion" are accepted. Other names throw.
             if (Parameter.ContainsValue(value.ToString()))

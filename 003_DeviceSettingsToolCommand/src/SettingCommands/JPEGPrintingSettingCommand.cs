@@ -1,8 +1,8 @@
 /*
  * Reads and sets the image printing mode, "SimpleBinary" (0) or "ErrorDiffusion" (1). The
  * printer's reply must be three bytes, and its third byte is mapped through Parameter. An update
- * looks up the byte for the given name, writes it to index 7 (the final byte of the static update
- * template), and returns that array.
+ * looks up the byte for the given name, writes it to index 7 (the final byte of the update
+ * template) of a copy of the static template, and returns that copy.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -48,7 +48,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var cmd = _updatingCommand;
+            var cmd = _updatingCommand.ToArray();
                 
             if (!Parameter.ContainsValue(value.ToString()))
                 throw new InvalidResponseException(nameof(JPEGPrintingSettingCommand));

@@ -55,7 +55,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var cmd = _updatingCommand;
+            var cmd = _updatingCommand.ToArray();
 
             // Contrast names must match exactly, including the plus sign. For example, "+1" is
             // accepted but "1" throws.

@@ -1,7 +1,8 @@
 /*
  * Reads and sets the display contrast as an offset from "-2" to "+2", coded 0 to 4 in order. The
  * third byte of a three-byte reply is looked up in Parameter. An update writes the code for the
- * given offset into index 9, the last byte of the static update template, and returns that array.
+ * given offset into index 9, the last byte of a copy of the static update template, and returns
+ * that copy.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -58,7 +59,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var cmd = _updatingCommand;
+            var cmd = _updatingCommand.ToArray();
                 
             if (!Parameter.ContainsValue(value.ToString()))
                 throw new InvalidResponseException(nameof(LCDContrastCommand));

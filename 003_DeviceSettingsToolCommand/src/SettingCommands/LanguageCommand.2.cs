@@ -94,7 +94,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var cmd = _updatingCommand;
+            var cmd = _updatingCommand.ToArray();
             // The same table choice applies when writing. On RJ3A E/F models "Chinese" is rejected
             // and "SimplifiedChinese" is required, and on all other models the reverse holds.
             var dictionary = IsUseSimplifiedChineseDictionary(ref modelInfo) ? dicSimplifiedChineseParameter : Parameter;

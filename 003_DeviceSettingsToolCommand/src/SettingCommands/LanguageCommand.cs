@@ -3,8 +3,8 @@
  * from two tables that differ only at code 12. IsUseSimplifiedChineseDictionary picks between the
  * tables from the series and model codes in ModelInfo. ParseResponse and UpdatingCommand both
  * consult it, so a name read from a printer can be sent back unchanged. Parsing maps the third
- * byte of a three-byte reply; updating writes the code into index 9 of the static update template
- * and returns that array.
+ * byte of a three-byte reply; updating writes the code into index 9 of a copy of the static update
+ * template and returns that copy.
  */
 using System;
 using System.Collections.Generic;
@@ -120,7 +120,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var cmd = _updatingCommand;
+            var cmd = _updatingCommand.ToArray();
 
             var pDictLanguage = Parameter;
 

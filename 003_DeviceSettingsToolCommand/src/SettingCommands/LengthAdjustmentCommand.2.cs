@@ -61,7 +61,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var cmd = _updatingCommand;
+            var cmd = _updatingCommand.ToArray();
 
             // Positive steps need the leading plus sign. For example, "+2" maps to 0x84, while "2"
             // throws.

@@ -1,8 +1,8 @@
 /*
  * Reads and sets the length adjustment as an offset from "-4" to "+4". ParseResponse requires a
  * three-byte reply and looks up its third byte in Parameter. UpdatingCommand turns the offset text
- * back into its byte, stores it at index 8 (the final byte of the static update template), and
- * returns that array.
+ * back into its byte, stores it at index 8 (the final byte of the update template) of a copy of
+ * the static template, and returns that copy.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -79,7 +79,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var cmd = _updatingCommand;
+            var cmd = _updatingCommand.ToArray();
                 
             if (!Parameter.ContainsValue(value.ToString()))
                 throw new InvalidResponseException(nameof(LengthAdjustmentCommand));

@@ -53,7 +53,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var cmd = _updatingCommand;
+            var cmd = _updatingCommand.ToArray();
 
             // Only "On" and "Off" are accepted. Other text throws.
             if (Parameter.ContainsValue(value.ToString()))

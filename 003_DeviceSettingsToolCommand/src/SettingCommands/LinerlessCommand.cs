@@ -1,7 +1,7 @@
 /*
  * Reads and sets linerless mode as "On" or "Off". A three-byte reply is accepted only if its third
  * byte is 1 or 0, which Parameter maps to the name. An update writes the byte for the given name
- * into index 9, the last byte of the static update template, and returns that array.
+ * into index 9, the last byte of a copy of the static update template, and returns that copy.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -49,7 +49,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var cmd = _updatingCommand;
+            var cmd = _updatingCommand.ToArray();
                 
             if (!Parameter.ContainsValue(value.ToString()))
                 throw new InvalidResponseException(nameof(LinerlessCommand));

@@ -1,7 +1,7 @@
 /*
  * Reads and sets one lock flag as 0 or 1. The fourth byte of a four-byte reply comes back as
  * decimal text as it stands. An update reduces its input to 0 or 1, writes it to index 10 (the
- * last byte of the static update template), and returns that array.
+ * last byte of the update template) of a copy of the static template, and returns that copy.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -37,7 +37,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var cmd = _updatingCommand;
+            var cmd = _updatingCommand.ToArray();
             byte cd = 0;
 
             // A string gives 0 only when it is exactly "0", so "1" or "true" give 1; other values

@@ -1,7 +1,7 @@
 /*
  * Reads and sets a single lock flag as 0 or 1. The four-byte reply's fourth byte is returned as
  * decimal text unchanged. An update collapses any input to 0 or 1, writes it at index 10 (the
- * final byte of the static update template), and returns that array.
+ * final byte of the update template) of a copy of the static template, and returns that copy.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -37,7 +37,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var cmd = _updatingCommand;
+            var cmd = _updatingCommand.ToArray();
             byte cd = 0;
 
             // A string becomes 0 only when it is exactly "0"; a non-string becomes 0 when

@@ -1,7 +1,8 @@
 /*
  * Reads and sets one lock flag, reported and accepted as 0 or 1. ParseResponse returns the fourth
  * byte of a four-byte reply as decimal text. UpdatingCommand maps its input to 0 or 1, stores it
- * at index 10 (the last byte of the static update template), and returns that array.
+ * at index 10 (the last byte of the update template) of a copy of the static template, and
+ * returns that copy.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -36,7 +37,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var cmd = _updatingCommand;
+            var cmd = _updatingCommand.ToArray();
             byte cd = 0;
 
             // Only the exact string "0" gives 0 among strings, so "off" gives 1; a null or zero

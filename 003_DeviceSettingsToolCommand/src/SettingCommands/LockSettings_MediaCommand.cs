@@ -1,7 +1,7 @@
 /*
  * Reads and sets a single lock flag as 0 or 1. The reply is four bytes, and its fourth byte is
  * returned as decimal text. An update narrows the given value to 0 or 1, writes it at index 10
- * (the end of the static update template), and returns that array.
+ * (the end of the update template) of a copy of the static template, and returns that copy.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -36,7 +36,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var cmd = _updatingCommand;
+            var cmd = _updatingCommand.ToArray();
             byte cd = 0;
 
             // Strings map to 0 only for exactly "0"; otherwise a null or zero AsInteger gives 0,

@@ -1,7 +1,7 @@
 /*
  * Reads and sets one lock flag as 0 or 1. ParseResponse turns the fourth byte of a four-byte reply
  * into decimal text. UpdatingCommand reduces its input to 0 or 1, places it at index 10 (the last
- * byte of the static update template), and returns that array.
+ * byte of the update template) of a copy of the static template, and returns that copy.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -36,7 +36,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var cmd = _updatingCommand;
+            var cmd = _updatingCommand.ToArray();
             byte cd = 0;
 
             // For strings, only exactly "0" yields 0, so "1" and "yes" both yield 1; for other

@@ -1,7 +1,7 @@
 /*
  * Reads and sets a single lock flag as 0 or 1. The fourth byte of a four-byte reply comes back as
  * decimal text. An update turns its input into 0 or 1, writes it at index 10 (the final byte of
- * the static update template), and returns that array.
+ * the update template) of a copy of the static template, and returns that copy.
  */
 using System.Collections.Generic;
 using System.Linq;
@@ -37,7 +37,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var cmd = _updatingCommand;
+            var cmd = _updatingCommand.ToArray();
             byte cd = 0;
 
             // The string "0" gives 0 and every other string gives 1; non-strings give 0 when

@@ -45,7 +45,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var cmd = _updatingCommand;
+            var cmd = _updatingCommand.ToArray();
             byte newParameter = 0;
 
             // The string "0" clears the lock, and any other string sets it. A null integer counts

@@ -48,7 +48,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var command = _updatingCommand;
+            var command = _updatingCommand.ToArray();
             byte? updatingValue = null;
             int selectedValue;
 

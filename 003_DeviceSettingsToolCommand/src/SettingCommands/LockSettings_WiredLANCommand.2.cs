@@ -38,7 +38,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var result = _updatingCommand;
+            var result = _updatingCommand.ToArray();
             byte paramUpdate = 0x00;
             if (value.GetValueType() == typeof(string))
             {
@@ -50,7 +50,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
                 // A missing integer counts as 0, which leaves the lock off.
                 paramUpdate = (value.AsInteger() ?? 0) == 0 ? (byte)0x00 : (byte)0x01;
             }
-            // Writes into the shared static array, so every caller sees the last value set.
+            // Writes into a copy of the static array, so each caller sees only its own value.
             result[ParamUpdatePosition] = paramUpdate;
             return result;
         }

@@ -45,13 +45,13 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var result = _updatingCommand;
+            var result = _updatingCommand.ToArray();
             // "1" without the plus sign is not found and throws.
             if(Parameter.ContainsValue(value.ToString()))
             {
                 byte paramUpdate = Parameter.First(x => (Value)x.Value == value).Key;
-                // Changes the shared static array, so the returned command keeps this level until
-                // the next call.
+                // Changes a copy of the static array, so the returned command keeps this level
+                // after the next call.
                 result[ParamUpdatePosition] = paramUpdate;
                 return result;
             }

@@ -57,7 +57,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var command = _updatingCommand;
+            var command = _updatingCommand.ToArray();
             // The text must match a table value exactly: "-1" is accepted, while "+0" or "2" is
             // not and throws.
             if (Parameter.ContainsValue(value.ToString()))

@@ -43,15 +43,15 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var result = _updatingCommand;
+            var result = _updatingCommand.ToArray();
             // Unknown names such as "menu" in lower case throw instead of writing a default.
             if(Parameter.ContainsValue(value.ToString()))
             {
                 // The lookup by value is safe to take the first match because every name in the
                 // table is distinct.
                 byte paramUpdate = Parameter.First(x => (Value)x.Value == value).Key;
-                // Changes the shared static array, so the returned command keeps this setting
-                // until the next call.
+                // Changes a copy of the static array, so the returned command keeps this setting
+                // after the next call.
                 result[ParamUpdatePosition] = paramUpdate;
                 return result;
             }

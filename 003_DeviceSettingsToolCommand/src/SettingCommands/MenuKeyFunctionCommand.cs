@@ -57,7 +57,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var command = _updatingCommand;
+            var command = _updatingCommand.ToArray();
             // Names are matched exactly, case included: "Menu" is accepted, "menu" throws.
             if (Parameter.ContainsValue(value.ToString()))
             {

@@ -66,12 +66,12 @@ namespace DeviceSettingsTool.Command.SettingCommands
             {
                 throw new Exceptions.InvalidResponseException("MenuKeyFunction_FilePathCommand");
             }
-            var ret = _updatingCommand;
+            var ret = _updatingCommand.ToArray();
             // Length goes low byte first: 130 becomes 0x82, 0x00.
             var size = SettingCommandCalculation.ConvertIntIntoLoHi(updatingSize);
             ret[ParamUpdateSizePosition[0]] = size[0];
             ret[ParamUpdateSizePosition[1]] = size[1];
-            // Concat builds a new array, but the header bytes are still written into the shared
+            // Concat builds a new array, and the header bytes are written into a copy of the
             // static array.
             return ret.Concat(paramUpdate).ToArray();
         }

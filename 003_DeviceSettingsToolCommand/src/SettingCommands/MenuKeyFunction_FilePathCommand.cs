@@ -68,7 +68,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
                 throw new Exceptions.InvalidResponseException(nameof(MenuKeyFunction_FilePathCommand));
             }
 
-            var command = _updatingCommand;
+            var command = _updatingCommand.ToArray();
             // The two bytes from ConvertIntIntoLoHi go to header indexes 5 and 6 in the order
             // returned.
             var convertNumberArray = SettingCommandCalculation.ConvertIntIntoLoHi(fileSize);

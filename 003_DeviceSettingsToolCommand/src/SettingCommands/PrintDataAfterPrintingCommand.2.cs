@@ -43,13 +43,13 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var result = _updatingCommand;
+            var result = _updatingCommand.ToArray();
             // Unknown names throw instead of falling back to keeping the data.
             if (Parameter.ContainsValue(value.ToString()))
             {
                 byte paramUpdate = Parameter.First(x => (Value)x.Value == value).Key;
-                // Changes the shared static array, so the returned command keeps this setting
-                // until the next call.
+                // Changes a copy of the static array, so the returned command keeps this setting
+                // after the next call.
                 result[ParamUpdatePosition] = paramUpdate;
                 return result;
             }

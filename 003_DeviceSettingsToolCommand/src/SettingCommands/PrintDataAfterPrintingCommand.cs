@@ -56,7 +56,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var command = _updatingCommand;
+            var command = _updatingCommand.ToArray();
             // Names are matched exactly: "KeepPrintData" is accepted, "Keep" or "keepprintdata"
             // throws.
             if (Parameter.ContainsValue(value.ToString()))

@@ -63,7 +63,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var command = _updatingCommand;
+            var command = _updatingCommand.ToArray();
             // The text must match exactly, sign included: "+3" is accepted, while "3" or "+6"
             // throws.
             if (Parameter.ContainsValue(value.ToString()))

@@ -2,7 +2,7 @@
  * Reads and sets whether the printer keeps its print log, "Enable" or "Disable". It belongs to the
  * print log command (ESC i X g) and uses no model information, so FetchPrintLogAsync can fetch it
  * with none. ParseResponse looks up the third byte of a three-byte reply in Parameter; an update
- * writes 1 or 0 into index 7, the last byte of the static update template.
+ * writes 1 or 0 into index 7, the last byte of a copy of the static update template.
  */
 using System.Collections.Generic;
 

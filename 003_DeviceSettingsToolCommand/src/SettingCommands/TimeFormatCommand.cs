@@ -39,13 +39,13 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var updateCommand = _updatingCommand;
+            var updateCommand = _updatingCommand.ToArray();
 
             if (Parameter.ContainsValue(value.ToString()))
             {
                 var param = Parameter.First(x => (Value)x.Value == value).Key;
-                // The code replaces the last byte of the shared static template itself, so every
-                // call returns that same array holding the latest choice.
+                // The code replaces the last byte of a copy of the shared static template, so every
+                // call returns its own array holding its own choice.
                 updateCommand[ParamUpdatePosition] = param;
 
                 return updateCommand;

@@ -38,10 +38,10 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
-            var updateCommand = _updatingCommand;
+            var updateCommand = _updatingCommand.ToArray();
 
             // Text that is not "inch" or "mm" skips the lookup and throws. For example, "mm"
-            // writes code 1 at index 9 of the shared template array.
+            // writes code 1 at index 9 of a copy of the template array.
             if (Parameter.ContainsValue(value.ToString()))
             {
                 var param = Parameter.First(x => (Value)x.Value == value).Key;

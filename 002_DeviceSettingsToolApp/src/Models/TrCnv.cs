@@ -39,9 +39,9 @@ namespace DeviceSettingsTool.App.Models
             public Delegate Invoke(string pAPIName, Type pType)
             {
                 // Returns IntPtr.Zero when the library failed to load or does not export this
-                // name.
+                // name, and then no delegate (null) is returned.
                 IntPtr isAllocCallLog = NativeMethods.GetProcAddress(hLib, pAPIName);
-                return Marshal.GetDelegateForFunctionPointer(isAllocCallLog, pType);
+                return IntPtr.Zero == isAllocCallLog ? null : Marshal.GetDelegateForFunctionPointer(isAllocCallLog, pType);
             }
 
             /// <summary>

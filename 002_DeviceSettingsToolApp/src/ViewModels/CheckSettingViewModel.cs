@@ -47,6 +47,11 @@ namespace DeviceSettingsTool.App.ViewModels
             var separator = new string('\t', 1);
             var metric = RegionInfo.CurrentRegion.IsMetric;
             Settings = new List<Setting>();
+            // The parameterless constructor has no model description, so it lists nothing.
+            if (modelDescription == null)
+            {
+                return;
+            }
 
             foreach (Tab item in modelDescription.Layout.Tabs)
             {

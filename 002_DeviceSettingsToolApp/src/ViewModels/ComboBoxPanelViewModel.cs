@@ -140,18 +140,19 @@ namespace DeviceSettingsTool.App.ViewModels
 
         /// <summary>
         /// Sets a locale-based selection for Unit, TimeFormat, Language and DateFormat; when the
-        /// wanted item is missing, FirstOrDefault leaves SelectedOption null.
+        /// wanted item is missing, the option selected before is kept.
         /// </summary>
         private void ChangeDefaultOption()
         {
+            var defaultOption = SelectedOption;
             if (DisplayNameID == "Unit")
             {
-                SelectedOption = currentCulture.Name == "en-US" ? Options.FirstOrDefault(x => x.DisplayNameID == "Unit_inch") : Options.FirstOrDefault(x => x.DisplayNameID == "Unit_mm");
+                SelectedOption = (currentCulture.Name == "en-US" ? Options.FirstOrDefault(x => x.DisplayNameID == "Unit_inch") : Options.FirstOrDefault(x => x.DisplayNameID == "Unit_mm")) ?? defaultOption;
             }
 
             if (DisplayNameID == "TimeFormat")
             {
-                SelectedOption =currentCulture.Name == "en-US" ? Options.FirstOrDefault(x => x.DisplayNameID == "TimeFormat_1:59AM") : Options.FirstOrDefault(x => x.DisplayNameID == "TimeFormat_01:59(24)");
+                SelectedOption =(currentCulture.Name == "en-US" ? Options.FirstOrDefault(x => x.DisplayNameID == "TimeFormat_1:59AM") : Options.FirstOrDefault(x => x.DisplayNameID == "TimeFormat_01:59(24)")) ?? defaultOption;
             }
 
             if (DisplayNameID == "Language")
@@ -183,10 +184,11 @@ namespace DeviceSettingsTool.App.ViewModels
                     SelectedOption = Options.FirstOrDefault(x => x.DisplayNameID == "Language_English");
                 }
 
-                // Any language lookup that found nothing falls back to English.
+                // Any language lookup that found nothing falls back to English, then to the option
+                // selected before.
                 if(SelectedOption == null)
                 {
-                    SelectedOption = Options.FirstOrDefault(x => x.DisplayNameID == "Language_English");
+                    SelectedOption = Options.FirstOrDefault(x => x.DisplayNameID == "Language_English") ?? defaultOption;
                 }
             }
 
@@ -196,15 +198,15 @@ namespace DeviceSettingsTool.App.ViewModels
                 // day-first.
                 if(currentCulture.Name == "ja-JP" || currentCulture.Name == "zh-CN")
                 {
-                    SelectedOption = Options.FirstOrDefault(x => x.DisplayNameID == "DateFormat_2099/01/31");
+                    SelectedOption = Options.FirstOrDefault(x => x.DisplayNameID == "DateFormat_2099/01/31") ?? defaultOption;
                     return;
                 }
                 if(currentCulture.Name == "en-US")
                 {
-                    SelectedOption = Options.FirstOrDefault(x => x.DisplayNameID == "DateFormat_1/31/2099");
+                    SelectedOption = Options.FirstOrDefault(x => x.DisplayNameID == "DateFormat_1/31/2099") ?? defaultOption;
                     return;
                 }
-                SelectedOption = Options.FirstOrDefault(x => x.DisplayNameID == "DateFormat_31/01/2099");
+                SelectedOption = Options.FirstOrDefault(x => x.DisplayNameID == "DateFormat_31/01/2099") ?? defaultOption;
             }
         }
 

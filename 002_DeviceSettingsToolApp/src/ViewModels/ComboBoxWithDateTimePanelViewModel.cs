@@ -234,20 +234,20 @@ namespace DeviceSettingsTool.App.ViewModels
         private void ChangeDefaultOption()
         {
             // This applies only to the time-zone combo. The choice follows the UI culture, and if
-            // no option has the listed id, SelectedOption3 becomes null.
+            // no option has the listed id, SelectedOption3 keeps its default.
             if (DisplayNameID3 == "ClockFunction_TimeZone")
             {
                 if (currentCulture.Name == "ja-JP")
                 {
-                    SelectedOption3 = Options3.FirstOrDefault(x => x.DisplayNameID == "ClockFunction_TimeZone_42");
+                    SelectedOption3 = Options3.FirstOrDefault(x => x.DisplayNameID == "ClockFunction_TimeZone_42") ?? SelectedOption3;
                 }
                 else if (currentCulture.Name == "en-US")
                 {
-                    SelectedOption3 = Options3.FirstOrDefault(x => x.DisplayNameID == "ClockFunction_TimeZone_14");
+                    SelectedOption3 = Options3.FirstOrDefault(x => x.DisplayNameID == "ClockFunction_TimeZone_14") ?? SelectedOption3;
                 }
                 else
                 {
-                    SelectedOption3 = Options3.FirstOrDefault(x => x.DisplayNameID == "ClockFunction_TimeZone_24");
+                    SelectedOption3 = Options3.FirstOrDefault(x => x.DisplayNameID == "ClockFunction_TimeZone_24") ?? SelectedOption3;
                 }
             }
         }
@@ -285,10 +285,10 @@ namespace DeviceSettingsTool.App.ViewModels
             else
             {
                 //　24時間表示
+                DisplayTime = TimeFormat.Is24Hour;
                 this.CurrentHour = currentDateTime.ToString("HH");
                 this.CurrentMinute = currentDateTime.ToString("mm");
                 this.CurrentSecond = currentDateTime.ToString("ss");
-                DisplayTime = TimeFormat.Is24Hour;
             }
         }
 
@@ -423,11 +423,12 @@ namespace DeviceSettingsTool.App.ViewModels
             {
                 if (int.TryParse(value, out int result))
                 {
-                    // A value from 0 to 9 is stored exactly as typed, so "05" stays "05" and "5"
-                    // stays "5". Larger values are clamped to 59 and stored as plain digits.
+                    // A value from 0 to 9 keeps its typed width, so "05" stays "05" and "5" stays
+                    // "5", while a longer form such as "005" or "+5" is stored as "05". Larger
+                    // values are clamped to 59 and stored as plain digits.
                     if (result >= 0 && result <= 9)
                     {
-                        this.RaiseAndSetIfChanged(ref _currentMinute, value.ToString());
+                        this.RaiseAndSetIfChanged(ref _currentMinute, result.ToString(value.Length > 1 ? "00" : "0"));
                     }
                     else
                     {
@@ -456,11 +457,11 @@ namespace DeviceSettingsTool.App.ViewModels
             {
                 if (int.TryParse(value, out int result))
                 {
-                    // This uses the same rule as minutes: single digits keep the typed form, and
+                    // This uses the same rule as minutes: single digits keep the typed width, and
                     // other numbers are clamped to 0 to 59.
                     if (result >= 0 && result <= 9)
                     {
-                        this.RaiseAndSetIfChanged(ref _currentSecond, value.ToString());
+                        this.RaiseAndSetIfChanged(ref _currentSecond, result.ToString(value.Length > 1 ? "00" : "0"));
                     }
                     else
                     {

@@ -78,10 +78,12 @@ namespace DeviceSettingsTool.App.ViewModels
             }
             else
             {
+                // Set before the hour, so "HH" (00..23) is not clamped with a previous 12-hour
+                // mode.
+                DisplayTime = TimeFormat.Is24Hour;
                 CurrentHour = now.ToString("HH");
                 CurrentMinute = now.ToString("mm");
                 CurrentSecond = now.ToString("ss");
-                DisplayTime = TimeFormat.Is24Hour;
             }
         }
 
@@ -168,11 +170,11 @@ namespace DeviceSettingsTool.App.ViewModels
             {
                 if (int.TryParse(value, out int i)) //数値の場合
                 {
-                    // The typed text is kept as is, so "05" stays "05" while "75" is clamped to
-                    // "59".
+                    // A single digit keeps its typed width, so "05" stays "05" and "005" becomes
+                    // "05", while "75" is clamped to "59".
                     if (i >= 0 && i <= 9) //0~9の場合、数値の正常可にかかわらず入力した通りの値を入力・表示させる
                     {
-                        this.RaiseAndSetIfChanged(ref _currentMinute, value.ToString());
+                        this.RaiseAndSetIfChanged(ref _currentMinute, i.ToString(value.Length > 1 ? "00" : "0"));
                     }
                     else
                     {
@@ -196,7 +198,7 @@ namespace DeviceSettingsTool.App.ViewModels
                 {
                     if (i >= 0 && i <= 9) //0~9の場合、数値の正常可にかかわらず入力した通りの値を入力・表示させる
                     {
-                        this.RaiseAndSetIfChanged(ref _currentSecond, value.ToString());
+                        this.RaiseAndSetIfChanged(ref _currentSecond, i.ToString(value.Length > 1 ? "00" : "0"));
                     }
                     else
                     {

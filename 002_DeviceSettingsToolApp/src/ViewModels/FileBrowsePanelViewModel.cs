@@ -53,7 +53,7 @@ namespace DeviceSettingsTool.App.ViewModels
                 FilePath = "";
                 // CurrentPath stays null when the depend option is selected at construction;
                 // switching away later stores the path before clearing it.
-                CurrentPath = FilePath;
+                CurrentPath = filePath;
             }
             FileCommand = ReactiveCommand.Create(() =>
             {

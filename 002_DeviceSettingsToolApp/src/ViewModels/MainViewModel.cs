@@ -192,14 +192,14 @@ namespace DeviceSettingsTool.App.ViewModels
                 .ToList()
                 .ForEach(x => Printers.Add(x));
 
-            // The replacement selection is made while the vanished printers are still in the list,
-            // then they are removed. If nothing else is left, FirstOrDefault returns null, which
-            // the setter ignores.
+            // The replacement selection is made among the printers still available, before the
+            // vanished ones are removed. If nothing else is left, FirstOrDefault returns null,
+            // which the setter ignores.
             foreach (var prt in Printers.Except(availablePrinters, new PrinterCompare()).ToList())
             {
                 if (prt.Name == SelectedPrinter.Name)
                 {
-                    SelectedPrinter = Printers.FirstOrDefault(p => p.Name != prt.Name);
+                    SelectedPrinter = Printers.FirstOrDefault(p => p.Name != prt.Name && availablePrinters.Contains(p, new PrinterCompare()));
                 }
             }
 

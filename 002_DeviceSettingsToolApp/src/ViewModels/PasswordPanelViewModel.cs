@@ -17,10 +17,10 @@ namespace DeviceSettingsTool.App.ViewModels
     {
 
         /// <summary>
-        /// The parameterless chain passes a null default option, so the SelectedOption setter
-        /// dereferences null and this constructor cannot complete.
+        /// The parameterless chain passes an empty option list and a placeholder default option,
+        /// because the SelectedOption setter reads the option it is given.
         /// </summary>
-        public PasswordPanelViewModel() : this(displayNameID: "", comboBoxOptions: null, defaultComboBoxOption: null, maxLength: default(int), disableOption: null, passwordValue: null) { }
+        public PasswordPanelViewModel() : this(displayNameID: "", comboBoxOptions: Enumerable.Empty<ComboBoxItemViewModel>(), defaultComboBoxOption: new ComboBoxItemViewModel(), maxLength: default(int), disableOption: null, passwordValue: null) { }
 
         public PasswordPanelViewModel(string displayNameID, IEnumerable<ComboBoxItemViewModel> comboBoxOptions, ComboBoxItemViewModel defaultComboBoxOption, int maxLength, string disableOption, string passwordValue)
         {

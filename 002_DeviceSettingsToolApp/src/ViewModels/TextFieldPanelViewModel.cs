@@ -21,7 +21,9 @@ namespace DeviceSettingsTool.App.ViewModels
         public TextFieldPanelViewModel(string displayNameID, string defaultText, int minimum, int maximum)
         {
             DisplayNameID = displayNameID;
-            Text = defaultText;
+            // The starting text is the printer's or the capability's own, so it is kept as it is;
+            // only typed text goes through the filter below.
+            _text = defaultText;
             Minimum = minimum;
             Maximum = maximum;
         }
@@ -87,8 +89,8 @@ namespace DeviceSettingsTool.App.ViewModels
                         {
                             break;
                         }
-                        // A saved empty text reads back as no value, which the Text setter can't take.
-                        defaultText = setting.Value.AsString() ?? "";
+                        // A saved empty text reads back as no value, and is kept as empty text.
+                        defaultText = setting.Value?.AsString() ?? "";
                         break;
                     }
                 }

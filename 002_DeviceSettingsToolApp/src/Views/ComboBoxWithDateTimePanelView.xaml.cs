@@ -35,6 +35,9 @@ namespace DeviceSettingsTool.App.Views
             dispatcherTimer.Interval = new TimeSpan(0,0,1);            
             dispatcherTimer.Tick += new EventHandler(dispatcherTimer_Tick);
             dispatcherTimer.Start();
+            // A running timer keeps the view alive, so it runs only while the view is loaded.
+            Loaded += (sender, e) => dispatcherTimer.Start();
+            Unloaded += (sender, e) => dispatcherTimer.Stop();
 
             // The clock uses 12-hour mode when the culture's long time pattern contains the "tt"
             // designator and 24-hour mode otherwise.
@@ -238,7 +241,8 @@ namespace DeviceSettingsTool.App.Views
 
         private void ampm_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-            e.Handled = !new Regex("[0-9]").IsMatch(e.Text);
+            // The am/pm box takes the designator's letters, so only digits are refused.
+            e.Handled = new Regex("[0-9]").IsMatch(e.Text);
             this.InputBindings.Add(new KeyBinding(ApplicationCommands.NotACommand, Key.V, ModifierKeys.Control));
             this.InputBindings.Add(new KeyBinding(ApplicationCommands.NotACommand, Key.Insert, ModifierKeys.Shift));
         }
@@ -343,6 +347,7 @@ namespace DeviceSettingsTool.App.Views
         }
         private void second_LostKeyboardFocus(object sender, KeyboardFocusChangedEventArgs e)
         {
+            dispatcherTimer.Start();
             //Enforce at least a 0 value
             if (second.Text == "")
                 second.Text = "0";
@@ -377,7 +382,7 @@ namespace DeviceSettingsTool.App.Views
             {
                 e.Handled = true; // clear the IME
             }
-            base.OnKeyDown(e);
+            base.OnPreviewKeyDown(e);
         }
     }
 }

@@ -42,6 +42,9 @@ namespace DeviceSettingsTool.App.Views
             dispatcherTimer.Interval = new TimeSpan(0, 0, 1);
             dispatcherTimer.Tick += dispatcherTimer_Tick;
             dispatcherTimer.Start();
+            // A running timer keeps the view alive, so it runs only while the view is loaded.
+            Loaded += (sender, e) => dispatcherTimer.Start();
+            Unloaded += (sender, e) => dispatcherTimer.Stop();
             //Morning and Evening
             if(CultureInfo.CurrentCulture.DateTimeFormat.LongTimePattern.Contains("tt")) 
                 DisplayTime = TimeFormat.Is12Hour;
@@ -219,7 +222,8 @@ namespace DeviceSettingsTool.App.Views
         }
         private void ampm_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
-            e.Handled = !new Regex("[0-9]").IsMatch(e.Text);
+            // The am/pm box takes the designator's letters, so only digits are refused.
+            e.Handled = new Regex("[0-9]").IsMatch(e.Text);
             this.InputBindings.Add(new KeyBinding(ApplicationCommands.NotACommand, Key.V, ModifierKeys.Control));
             this.InputBindings.Add(new KeyBinding(ApplicationCommands.NotACommand, Key.Insert, ModifierKeys.Shift));
         }
@@ -321,10 +325,11 @@ namespace DeviceSettingsTool.App.Views
         }
 
         /// <summary>
-        /// Unlike the other segments, leaving the second box does not restart the timer.
+        /// Like the other segments, leaving the second box restarts the timer.
         /// </summary>
         private void second_LostKeyboardFocus(object sender, KeyboardFocusChangedEventArgs e)
         {
+            dispatcherTimer.Start();
             if (second.Text == "")
                 second.Text = "0";
         }
@@ -356,13 +361,13 @@ namespace DeviceSettingsTool.App.Views
 		
         /// <summary>
         /// Swallows IME-processed keys so composition input cannot get past the digit filters. It
-        /// then calls OnKeyDown, not OnPreviewKeyDown.
+        /// then calls the base OnPreviewKeyDown.
         /// </summary>
         protected override void OnPreviewKeyDown(KeyEventArgs e)
         {
             if (e.Key == Key.ImeProcessed)
                 e.Handled = true;
-            base.OnKeyDown(e);
+            base.OnPreviewKeyDown(e);
         }
     }
 }

@@ -91,6 +91,7 @@ namespace DeviceSettingsTool.App.Views
                 {
                     new ProgressView(task, Find("FactoryResetInProgress"), Find("DeviceSettings"))
                     { Owner = this }.ShowDialog();
+                    ViewModel.IsUpdateDisableChecks = MainViewModel.UpdateCheck.Default;
                 });
 
             this.WhenAnyObservable(x => x.ViewModel.FactoryResetNoNetworkCommand)
@@ -98,6 +99,7 @@ namespace DeviceSettingsTool.App.Views
                 {
                     new ProgressView(task, Find("FactoryResetInProgress"), Find("DeviceSettings"))
                     { Owner = this }.ShowDialog();
+                    ViewModel.IsUpdateDisableChecks = MainViewModel.UpdateCheck.Default;
                 });
 
             this.WhenAnyObservable(x => x.ViewModel.ResetOnlyDeviceSettingsCommand)
@@ -105,6 +107,7 @@ namespace DeviceSettingsTool.App.Views
                 {
                     new ProgressView(task, Find("ResetDeviceSettingsInProgress"), Find("DeviceSettings"))
                     { Owner = this }.ShowDialog();
+                    ViewModel.IsUpdateDisableChecks = MainViewModel.UpdateCheck.Default;
                 });
 
             this.WhenAnyObservable(x => x.ViewModel.DeleteTemplateAndDatabaseCommand)

@@ -179,6 +179,7 @@ namespace DeviceSettingsTool.App.Models.Components
                 var modelInfo = CreateModelInfo(pModelDescription);
 				if (await objCommandFileWriter.WriteCommandFileAsync(setValueArray, modelInfo) == false)
 				{
+					File.Delete(strBinFile);
 					new MessageDialogServiceHolder().GetService().ShowMessageDialogError("WriteCommandFileError");
 					return false;
 				}
@@ -186,9 +187,8 @@ namespace DeviceSettingsTool.App.Models.Components
 				// generic "WriteCommandFileError" message is shown instead.
 				var strSpecialError = (string)null;
 				var blnSuccess = ConvertBinFileToBLFFile(strBinFile, pFilePath, pModelDescription, ref strSpecialError);
-				// The temporary .bin file is deleted whatever the conversion result, but only on
-				// this path. If WriteCommandFileAsync fails or anything throws before this line,
-				// the file stays in the temp folder.
+				// The temporary .bin file is deleted whatever the conversion result; a failed
+				// write and the catch below delete it too.
 				File.Delete(strBinFile);
 				if (blnSuccess == false)
 				{
@@ -199,6 +199,7 @@ namespace DeviceSettingsTool.App.Models.Components
 			}
 			catch (Exception)
 			{
+				File.Delete(strBinFile);
 				new MessageDialogServiceHolder().GetService().ShowMessageDialogError("WriteCommandFileError");
 				return false;
 			}

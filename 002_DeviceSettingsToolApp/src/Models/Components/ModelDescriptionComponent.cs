@@ -35,8 +35,8 @@ namespace DeviceSettingsTool.App.Models.Components
         }
 
         /// <summary>
-        /// Unparsable files are skipped. It throws only when none load, so at least one description
-        /// exists after a successful return.
+        /// Unparsable and empty files are skipped. It throws only when none load, so at least one
+        /// description exists after a successful return.
         /// </summary>
         public int LoadConfig(string configDir)
         {
@@ -51,7 +51,10 @@ namespace DeviceSettingsTool.App.Models.Components
                     try
                     {
                         var dd = deserializer.Deserialize<ModelDescription>(reader);
-                        list.Add(dd);
+                        if (dd != null)
+                        {
+                            list.Add(dd);
+                        }
                     }
                     catch
                     {

@@ -134,7 +134,7 @@ namespace DeviceSettingsTool.App.Models.Components
             // then.
             for (int i = 0; i < ModelInitializations.Count(); i++)
             {
-                if (ModelInitializations[i].Name == dd.Name)
+                if (ModelInitializations[i]?.Name == dd.Name)
                 {
                     ModelInitializations[i] = dd;
                     return true;
@@ -148,7 +148,7 @@ namespace DeviceSettingsTool.App.Models.Components
         /// <summary>
         /// The output layout must match what the ModelInitialization deserializer reads: Name, then
         /// DisableChecks.Tabs, then Settings.Options. Values are written unquoted through ToString.
-        /// I/O errors are swallowed, and true is always returned.
+        /// I/O errors are swallowed, and false is returned for them.
         /// </summary>
         public bool WriteConfig(string driverName, IEnumerable<KeyValuePair<string, bool>> disableChecks,
             IEnumerable<KeyValuePair<string, Value>> settings, string appDataDir)
@@ -181,6 +181,7 @@ namespace DeviceSettingsTool.App.Models.Components
             }
             catch (Exception)
             {
+                return false;
             }
             return true;
         }

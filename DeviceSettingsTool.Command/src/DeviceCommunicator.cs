@@ -701,7 +701,7 @@ namespace DeviceSettingsTool.Command
 
                     Writer.Write(data);
 
-                    Thread.Sleep(1000);
+                    Thread.Sleep(SLEEPONESECOND);
 
                     Byte[] fetchedData = Reader.ReadBytes(settingCmd.FetchingSize);
                     if (fetchedData.Length != settingCmd.FetchingSize)

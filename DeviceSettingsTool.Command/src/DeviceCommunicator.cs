@@ -764,7 +764,7 @@ namespace DeviceSettingsTool.Command
                     // remainder is asked for on the last pass. For example, 2500 bytes are read as
                     // 1024, 1024 and 452.
                     if ((unReadLength - pCurReadSize) < pReadSize)
-                        pReadSize = (Int32)(unReadLength - pCurReadSize);
+                        pReadSize = unReadLength - pCurReadSize;
 
                     Result = Reader.Read(fetchedData, 0, pReadSize);
                     if (0 == Result)
@@ -861,7 +861,7 @@ namespace DeviceSettingsTool.Command
                     {
                         // Only chunks starting with these two header bytes carry the name,
                         // language and version fields read below.
-                        if((byte)chunk[0] == (byte)0x90 && (byte)chunk[1] == (byte)0x80)
+                        if(chunk[0] == 0x90 && chunk[1] == 0x80)
                         {
                             Byte[] NameCode = new Byte[16];
                             Byte[] LangCode = new Byte[3];
@@ -920,7 +920,7 @@ namespace DeviceSettingsTool.Command
                         Writer.Write(new Byte[]{0x1b,0x69,0x61,0xff}); //GA
                         throw new PrinterIOException("Too short fetcheddata.");
                     }
-                    if ((byte)bResponse[5] == (byte)0x01)
+                    if (bResponse[5] == 0x01)
                         pblResult = true;
                     Writer.Write(new Byte[]{0x1b,0x69,0x61,0xff}); //Return GA
                 } catch (Exception)

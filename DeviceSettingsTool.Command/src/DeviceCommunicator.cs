@@ -514,7 +514,7 @@ namespace DeviceSettingsTool.Command
                 catch (Exception)
                 {
                     ResetModeWhenException();
-                    throw new TestPrintForLengthAdjustmentExpection("TestPrintForLengthAdjustmentAsync is failed"); ;
+                    throw new TestPrintForLengthAdjustmentExpection("TestPrintForLengthAdjustmentAsync is failed");
                 }
                 Writer.Write(new byte[]{0x1b, 0x69, 0x61, 0xff});    //Return GA Mode    ESC i a 0xff
                 return true;
@@ -552,7 +552,7 @@ namespace DeviceSettingsTool.Command
                 catch (Exception)
                 {
                     ResetModeWhenException();
-                    throw new TestPrintForFullCutAdjustmentExpection("TestPrintForFullCutAdjustmentExpection is failed"); ;
+                    throw new TestPrintForFullCutAdjustmentExpection("TestPrintForFullCutAdjustmentExpection is failed");
                 }
                 Writer.Write(new byte[]{0x1b, 0x69, 0x61, 0xff});    //Return GA Mode    ESC i a 0xff
                 return true;
@@ -588,7 +588,7 @@ namespace DeviceSettingsTool.Command
                 catch (Exception)
                 {
                     ResetModeWhenException();
-                    throw new TestPrintForHalfCutAdjustmentExpection("TestPrintForHalfCutAdjustmentExpection is failed"); ;
+                    throw new TestPrintForHalfCutAdjustmentExpection("TestPrintForHalfCutAdjustmentExpection is failed");
                 }
                 Writer.Write(new byte[]{0x1b, 0x69, 0x61, 0xff});    //Return GA Mode    ESC i a 0xff
                 return true;

@@ -14,7 +14,7 @@ namespace DeviceSettingsTool.Command
         public Task<bool> WriteCommandFileAsync(IEnumerable<KeyValuePair<string, Value>> configurations, ModelInfo modelInfo) =>
             Task.Run(() =>
             {
-                var c = new CommandGenerator();
+                var generator = new CommandGenerator();
                 try
                 {
                     using (var fs = File.Create(Path))
@@ -26,7 +26,7 @@ namespace DeviceSettingsTool.Command
                         foreach (var config in configurations)
                         {
                             if (!IsWriteCommand(config.Key)) continue;
-                            var commandBytes = c.SettingCommand(config.Key).UpdatingCommand(config.Value, modelInfo);
+                            var commandBytes = generator.SettingCommand(config.Key).UpdatingCommand(config.Value, modelInfo);
                             commandUpdatingPart = commandUpdatingPart.Concat(commandBytes).ToArray();
                         }
 

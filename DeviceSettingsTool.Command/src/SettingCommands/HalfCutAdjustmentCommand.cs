@@ -69,7 +69,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
                 throw new InvalidResponseException(nameof(HalfCutAdjustmentCommand));
             // The ContainsValue check above ensures First finds an entry; for example "+2" gives
             // 142, which lands at index 8.
-            var cd = Parameter.First(x => (Value)x.Value == value).Key;
+            var cd = Parameter.First(x => x.Value == value).Key;
             cmd[ParamUpdatePosition] = cd;
             return cmd;
         }

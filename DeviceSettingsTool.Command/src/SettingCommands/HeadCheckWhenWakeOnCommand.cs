@@ -53,7 +53,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
                 throw new InvalidResponseException(nameof(HeadCheckWhenWakeOnCommand));
             // Text other than "Off" or "On" was rejected above; "On" yields key 1 and "Off" yields
             // 0.
-            var cd = Parameter.First(x => (Value)x.Value == value).Key;
+            var cd = Parameter.First(x => x.Value == value).Key;
             cmd[ParamUpdatePosition] = cd;
             return cmd;
         }

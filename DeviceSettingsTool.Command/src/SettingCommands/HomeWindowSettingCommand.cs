@@ -56,7 +56,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
             if (!Parameter.ContainsValue(value.ToString()))
                 throw new InvalidResponseException(nameof(HomeWindowSettingCommand));
             // For "List" the key is 1, so the command sent ends in 1.
-            var cd = Parameter.First(x => (Value)x.Value == value).Key;
+            var cd = Parameter.First(x => x.Value == value).Key;
             cmd[ParamUpdatePosition] = cd;
             return cmd;
         }

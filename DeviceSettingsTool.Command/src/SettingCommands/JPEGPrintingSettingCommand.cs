@@ -54,7 +54,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
                 throw new InvalidResponseException(nameof(JPEGPrintingSettingCommand));
             // Names are matched as exact, case-sensitive text, so "ErrorDiffusion" maps to 1 while
             // any other spelling was already rejected.
-            var cd = Parameter.First(x => (Value)x.Value == value).Key;
+            var cd = Parameter.First(x => x.Value == value).Key;
             cmd[ParamUpdatePosition] = cd;
             return cmd;
         }

@@ -65,7 +65,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
                 throw new InvalidResponseException(nameof(LCDContrastCommand));
             // Offsets are matched as text including the sign, so "+1" gives 3 while a plain "1"
             // fails the check above.
-            var cd = Parameter.First(x => (Value)x.Value == value).Key;
+            var cd = Parameter.First(x => x.Value == value).Key;
             cmd[ParamUpdatePosition] = cd;
             return cmd;
         }

@@ -132,7 +132,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
             if (!pDictLanguage.ContainsValue(value.ToString()))
                 throw new InvalidResponseException(nameof(LanguageCommand));
             // For example, "Polish" gives 14, which is written at index 9.
-            var cd = pDictLanguage.First(x => (Value)x.Value == value).Key;
+            var cd = pDictLanguage.First(x => x.Value == value).Key;
             cmd[ParamUpdatePosition] = cd;
             return cmd;
         }

@@ -84,7 +84,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
             if (!Parameter.ContainsValue(value.ToString()))
                 throw new InvalidResponseException(nameof(LengthAdjustmentCommand));
             // For example, "+3" finds key 134, which is written at index 8.
-            var cd = Parameter.First(x => (Value)x.Value == value).Key;
+            var cd = Parameter.First(x => x.Value == value).Key;
             cmd[ParamUpdatePosition] = cd;
             return cmd;
         }

@@ -54,7 +54,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
             if (!Parameter.ContainsValue(value.ToString()))
                 throw new InvalidResponseException(nameof(LinerlessCommand));
             // "On" gives 1 and "Off" gives 0; any other text threw above.
-            var cd = Parameter.First(x => (Value)x.Value == value).Key;
+            var cd = Parameter.First(x => x.Value == value).Key;
             cmd[ParamUpdatePosition] = cd;
             return cmd;
         }

@@ -43,7 +43,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
             if (Parameter.ContainsValue(value.ToString()))
             {
-                var param = Parameter.First(x => (Value)x.Value == value).Key;
+                var param = Parameter.First(x => x.Value == value).Key;
                 // The code replaces the last byte of a copy of the shared static template, so every
                 // call returns its own array holding its own choice.
                 updateCommand[ParamUpdatePosition] = param;

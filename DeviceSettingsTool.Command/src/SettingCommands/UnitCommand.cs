@@ -44,7 +44,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
             // writes code 1 at index 9 of a copy of the template array.
             if (Parameter.ContainsValue(value.ToString()))
             {
-                var param = Parameter.First(x => (Value)x.Value == value).Key;
+                var param = Parameter.First(x => x.Value == value).Key;
                 updateCommand[ParamUpdatePosition] = param;
 
                 return updateCommand;

@@ -11,7 +11,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
 {
     public class TimeFormatCommand : ISettingCommand
     {
-        public static readonly Dictionary<byte, string> Parameter = new Dictionary<byte, string>() { { (byte)0, "01:59(24)" }, { (byte)1, "1:59(24)" }, { (byte)2, "1:59AM" }, { (byte)3, "01:59AM" } };
+        public static readonly Dictionary<byte, string> Parameter = new Dictionary<byte, string>() { { 0, "01:59(24)" }, { 1, "1:59(24)" }, { 2, "1:59AM" }, { 3, "01:59AM" } };
         static readonly int ParamUpdatePosition = 9;
         static readonly int ParamFetchPosition = 2;
         static readonly byte[] _updatingCommand = new byte[] { 0x1B, 0x69, 0x58, 0x32, 0x32, 0x03, 0x00, 0x00, 0x18, 0x00 };

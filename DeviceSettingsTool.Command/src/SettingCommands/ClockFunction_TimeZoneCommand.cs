@@ -43,9 +43,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
             }
 
             // Any byte is accepted; 0x09 is returned as "9".
-            var result = rawInput[ParamFetchPosition];
-
-            return result.ToString();
+            return rawInput[ParamFetchPosition].ToString();
         }
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)

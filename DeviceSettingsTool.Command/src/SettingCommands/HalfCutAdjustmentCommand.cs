@@ -52,13 +52,13 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public string ParseResponse(IEnumerable<byte> data, ModelInfo modelInfo)
         {
-            var rt = data.ToList();
-            // Count is tested first so that rt[2] is never read on a short reply; an empty reply
+            var bytes = data.ToList();
+            // Count is tested first so that bytes[2] is never read on a short reply; an empty reply
             // or an unlisted byte throws.
-            if ((rt.Count != FetchingSize || !Parameter.ContainsKey(rt[ParamFetchPosition])))
+            if ((bytes.Count != FetchingSize || !Parameter.ContainsKey(bytes[ParamFetchPosition])))
                 throw new InvalidResponseException(nameof(HalfCutAdjustmentCommand));
 
-            return Parameter[rt[ParamFetchPosition]];
+            return Parameter[bytes[ParamFetchPosition]];
         }
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
@@ -69,8 +69,8 @@ namespace DeviceSettingsTool.Command.SettingCommands
                 throw new InvalidResponseException(nameof(HalfCutAdjustmentCommand));
             // The ContainsValue check above ensures First finds an entry; for example "+2" gives
             // 142, which lands at index 8.
-            var cd = Parameter.First(x => x.Value == value).Key;
-            cmd[ParamUpdatePosition] = cd;
+            var key = Parameter.First(x => x.Value == value).Key;
+            cmd[ParamUpdatePosition] = key;
             return cmd;
         }
     }

@@ -40,13 +40,13 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public string ParseResponse(IEnumerable<byte> data, ModelInfo modelInfo)
         {
-            var rt = data.ToList();
+            var bytes = data.ToList();
             // A reply of any other length, or with a third byte above 2, throws before the
             // dictionary lookup.
-            if ((rt.Count != FetchingSize || !Parameter.ContainsKey(rt[ParamFetchPosition])))
+            if ((bytes.Count != FetchingSize || !Parameter.ContainsKey(bytes[ParamFetchPosition])))
                 throw new InvalidResponseException(nameof(HomeWindowSettingCommand));
 
-            return Parameter[rt[ParamFetchPosition]];
+            return Parameter[bytes[ParamFetchPosition]];
         }
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
@@ -56,8 +56,8 @@ namespace DeviceSettingsTool.Command.SettingCommands
             if (!Parameter.ContainsValue(value.ToString()))
                 throw new InvalidResponseException(nameof(HomeWindowSettingCommand));
             // For "List" the key is 1, so the command sent ends in 1.
-            var cd = Parameter.First(x => x.Value == value).Key;
-            cmd[ParamUpdatePosition] = cd;
+            var byteValue = Parameter.First(x => x.Value == value).Key;
+            cmd[ParamUpdatePosition] = byteValue;
             return cmd;
         }
     }

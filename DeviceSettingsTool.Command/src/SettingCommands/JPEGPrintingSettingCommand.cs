@@ -37,13 +37,13 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public string ParseResponse(IEnumerable<byte> data, ModelInfo modelInfo)
         {
-            var rt = data.ToList();
-            // The short-circuit order keeps rt[2] from being read when the reply has the wrong
+            var bytes = data.ToList();
+            // The short-circuit order keeps bytes[2] from being read when the reply has the wrong
             // length; unknown codes also throw.
-            if ((rt.Count != FetchingSize || !Parameter.ContainsKey(rt[ParamFetchPosition])))
+            if ((bytes.Count != FetchingSize || !Parameter.ContainsKey(bytes[ParamFetchPosition])))
                 throw new InvalidResponseException(nameof(JPEGPrintingSettingCommand));
 
-            return Parameter[rt[ParamFetchPosition]];
+            return Parameter[bytes[ParamFetchPosition]];
         }
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
@@ -54,8 +54,8 @@ namespace DeviceSettingsTool.Command.SettingCommands
                 throw new InvalidResponseException(nameof(JPEGPrintingSettingCommand));
             // Names are matched as exact, case-sensitive text, so "ErrorDiffusion" maps to 1 while
             // any other spelling was already rejected.
-            var cd = Parameter.First(x => x.Value == value).Key;
-            cmd[ParamUpdatePosition] = cd;
+            var byteValue = Parameter.First(x => x.Value == value).Key;
+            cmd[ParamUpdatePosition] = byteValue;
             return cmd;
         }
     }

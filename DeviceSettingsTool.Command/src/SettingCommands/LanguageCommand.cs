@@ -101,7 +101,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public string ParseResponse(IEnumerable<byte> data, ModelInfo modelInfo)
         {
-            var rt = data.ToList();
+            var bytes = data.ToList();
 
             var pDictLanguage = Parameter;
 
@@ -112,10 +112,10 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
             // The length check runs before the index, so an empty or short reply throws rather
             // than going out of range.
-            if ((rt.Count != FetchingSize || !pDictLanguage.ContainsKey(rt[ParamFetchPosition])))
+            if ((bytes.Count != FetchingSize || !pDictLanguage.ContainsKey(bytes[ParamFetchPosition])))
                 throw new InvalidResponseException(nameof(LanguageCommand));
 
-            return pDictLanguage[rt[ParamFetchPosition]];
+            return pDictLanguage[bytes[ParamFetchPosition]];
         }
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
@@ -132,8 +132,8 @@ namespace DeviceSettingsTool.Command.SettingCommands
             if (!pDictLanguage.ContainsValue(value.ToString()))
                 throw new InvalidResponseException(nameof(LanguageCommand));
             // For example, "Polish" gives 14, which is written at index 9.
-            var cd = pDictLanguage.First(x => x.Value == value).Key;
-            cmd[ParamUpdatePosition] = cd;
+            var byteValue = pDictLanguage.First(x => x.Value == value).Key;
+            cmd[ParamUpdatePosition] = byteValue;
             return cmd;
         }
 

@@ -68,13 +68,13 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public string ParseResponse(IEnumerable<byte> data, ModelInfo modelInfo)
         {
-            var rt = data.ToList();
+            var bytes = data.ToList();
             // A wrong length or an unlisted byte throws; testing the length first guards the
             // index.
-            if ((rt.Count != FetchingSize || !Parameter.ContainsKey(rt[ParamFetchPosition])))
+            if ((bytes.Count != FetchingSize || !Parameter.ContainsKey(bytes[ParamFetchPosition])))
                 throw new InvalidResponseException(nameof(LengthAdjustmentCommand));
 
-            return Parameter[rt[ParamFetchPosition]];
+            return Parameter[bytes[ParamFetchPosition]];
         }
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
@@ -84,8 +84,8 @@ namespace DeviceSettingsTool.Command.SettingCommands
             if (!Parameter.ContainsValue(value.ToString()))
                 throw new InvalidResponseException(nameof(LengthAdjustmentCommand));
             // For example, "+3" finds key 134, which is written at index 8.
-            var cd = Parameter.First(x => x.Value == value).Key;
-            cmd[ParamUpdatePosition] = cd;
+            var byteValue = Parameter.First(x => x.Value == value).Key;
+            cmd[ParamUpdatePosition] = byteValue;
             return cmd;
         }
     }

@@ -40,11 +40,11 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public string ParseResponse(IEnumerable<byte> data, ModelInfo modelInfo)
         {
-            var rt = data.ToList();
-            if ((rt.Count != FetchingSize || !Parameter.ContainsKey(rt[ParamFetchPosition])))
+            var bytes = data.ToList();
+            if ((bytes.Count != FetchingSize || !Parameter.ContainsKey(bytes[ParamFetchPosition])))
                 throw new InvalidResponseException(nameof(LinerlessCommand));
 
-            return Parameter[rt[ParamFetchPosition]];
+            return Parameter[bytes[ParamFetchPosition]];
         }
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
@@ -54,8 +54,8 @@ namespace DeviceSettingsTool.Command.SettingCommands
             if (!Parameter.ContainsValue(value.ToString()))
                 throw new InvalidResponseException(nameof(LinerlessCommand));
             // "On" gives 1 and "Off" gives 0; any other text threw above.
-            var cd = Parameter.First(x => x.Value == value).Key;
-            cmd[ParamUpdatePosition] = cd;
+            var byteValue = Parameter.First(x => x.Value == value).Key;
+            cmd[ParamUpdatePosition] = byteValue;
             return cmd;
         }
     }

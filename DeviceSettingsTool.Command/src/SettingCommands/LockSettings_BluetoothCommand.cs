@@ -26,31 +26,31 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public string ParseResponse(IEnumerable<byte> data, ModelInfo modelInfo)
         {
-            var rt = data.ToList();
+            var bytes = data.ToList();
             // A four-byte reply ending in 1 returns "1"; a reply of any other length, including an
             // empty one, throws.
-            if (rt.Count != FetchingSize)
+            if (bytes.Count != FetchingSize)
                 throw new InvalidResponseException(nameof(LockSettings_BluetoothCommand));
 
-            return rt[ParamFetchPosition].ToString();
+            return bytes[ParamFetchPosition].ToString();
         }
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
             var cmd = _updatingCommand.ToArray();
-            byte cd = 0;
+            byte newParameter = 0;
 
             // A string gives 0 only when it is exactly "0", so "1" or "true" give 1; other values
             // give 0 when AsInteger is null or zero and 1 otherwise, so 5 gives 1.
             if (value.GetValueType() == typeof(string))
-                cd = (value.AsString() == "0") ? (byte)0 : (byte)1;
+                newParameter = (value.AsString() == "0") ? (byte)0 : (byte)1;
 
             else if ((value.AsInteger() ?? 0) == 0)
-                cd = 0;
+                newParameter = 0;
             else
-                cd = 1;
+                newParameter = 1;
 
-            cmd[ParamUpdatePosition] = cd;
+            cmd[ParamUpdatePosition] = newParameter;
             return cmd;
         }
     }

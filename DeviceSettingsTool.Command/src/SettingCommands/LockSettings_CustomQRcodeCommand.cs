@@ -26,31 +26,31 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public string ParseResponse(IEnumerable<byte> data, ModelInfo modelInfo)
         {
-            var rt = data.ToList();
+            var bytes = data.ToList();
             // Only the reply length is tested here; four bytes ending in 0 return "0", and any
             // other length throws.
-            if (rt.Count != FetchingSize)
+            if (bytes.Count != FetchingSize)
                 throw new InvalidResponseException(nameof(LockSettings_CustomQRcodeCommand));
 
-            return rt[ParamFetchPosition].ToString();
+            return bytes[ParamFetchPosition].ToString();
         }
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
             var cmd = _updatingCommand.ToArray();
-            byte cd = 0;
+            byte newParameter = 0;
 
             // A string becomes 0 only when it is exactly "0"; a non-string becomes 0 when
             // AsInteger is null or zero and 1 otherwise, so an integer 3 sends 1.
             if(value.GetValueType() == typeof(string))
-                cd = (value.AsString() == "0") ? (byte)0 : (byte)1;
+                newParameter = (value.AsString() == "0") ? (byte)0 : (byte)1;
 
             else if ((value.AsInteger() ?? 0) == 0)
-                cd = 0;
+                newParameter = 0;
             else
-                cd = 1;
+                newParameter = 1;
 
-            cmd[ParamUpdatePosition] = cd;
+            cmd[ParamUpdatePosition] = newParameter;
             return cmd;
         }
     }

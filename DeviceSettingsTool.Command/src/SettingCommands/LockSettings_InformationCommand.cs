@@ -27,30 +27,30 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public string ParseResponse(IEnumerable<byte> data, ModelInfo modelInfo)
         {
-            var rt = data.ToList();
+            var bytes = data.ToList();
             // A reply must be exactly four bytes or it throws; a final byte of 1 reads as "1".
-            if (rt.Count != FetchingSize)
+            if (bytes.Count != FetchingSize)
                 throw new InvalidResponseException(nameof(LockSettings_InformationCommand));
 
-            return rt[ParamFetchPosition].ToString();
+            return bytes[ParamFetchPosition].ToString();
         }
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
             var cmd = _updatingCommand.ToArray();
-            byte cd = 0;
+            byte newParameter = 0;
 
             // Only the exact string "0" gives 0 among strings, so "off" gives 1; a null or zero
             // integer gives 0, and any other integer gives 1.
             if (value.GetValueType() == typeof(string))
-                cd = (value.AsString() == "0") ? (byte)0 : (byte)1;
+                newParameter = (value.AsString() == "0") ? (byte)0 : (byte)1;
 
             else if ((value.AsInteger() ?? 0) == 0)
-                cd = 0;
+                newParameter = 0;
             else
-                cd = 1;
+                newParameter = 1;
 
-            cmd[ParamUpdatePosition] = cd;
+            cmd[ParamUpdatePosition] = newParameter;
             return cmd;
         }
     }

@@ -26,30 +26,30 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public string ParseResponse(IEnumerable<byte> data, ModelInfo modelInfo)
         {
-            var rt = data.ToList();
+            var bytes = data.ToList();
             // Replies of any length but four throw; four bytes ending in 1 give "1".
-            if (rt.Count != FetchingSize)
+            if (bytes.Count != FetchingSize)
                 throw new InvalidResponseException(nameof(LockSettings_MediaCommand));
 
-            return rt[ParamFetchPosition].ToString();
+            return bytes[ParamFetchPosition].ToString();
         }
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
             var cmd = _updatingCommand.ToArray();
-            byte cd = 0;
+            byte newParameter = 0;
 
             // Strings map to 0 only for exactly "0"; otherwise a null or zero AsInteger gives 0,
             // and any other integer, such as -1, gives 1.
             if (value.GetValueType() == typeof(string))
-                cd = (value.AsString() == "0") ? (byte)0 : (byte)1;
+                newParameter = (value.AsString() == "0") ? (byte)0 : (byte)1;
 
             else if ((value.AsInteger() ?? 0) == 0)
-                cd = 0;
+                newParameter = 0;
             else
-                cd = 1;
+                newParameter = 1;
 
-            cmd[ParamUpdatePosition] = cd;
+            cmd[ParamUpdatePosition] = newParameter;
             return cmd;
         }
     }

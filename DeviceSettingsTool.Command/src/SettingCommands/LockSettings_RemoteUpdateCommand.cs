@@ -26,30 +26,30 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public string ParseResponse(IEnumerable<byte> data, ModelInfo modelInfo)
         {
-            var rt = data.ToList();
+            var bytes = data.ToList();
             // A reply shorter or longer than four bytes throws; one ending in 0 returns "0".
-            if (rt.Count != FetchingSize)
+            if (bytes.Count != FetchingSize)
                 throw new InvalidResponseException(nameof(LockSettings_RemoteUpdateCommand));
 
-            return rt[ParamFetchPosition].ToString();
+            return bytes[ParamFetchPosition].ToString();
         }
 
         public byte[] UpdatingCommand(Value value, ModelInfo modelInfo)
         {
             var cmd = _updatingCommand.ToArray();
-            byte cd = 0;
+            byte newParameter = 0;
 
             // For strings, only exactly "0" yields 0, so "1" and "yes" both yield 1; for other
             // values, a null or zero integer yields 0 and any other integer yields 1.
             if (value.GetValueType() == typeof(string))
-                cd = (value.AsString() == "0") ? (byte)0 : (byte)1;
+                newParameter = (value.AsString() == "0") ? (byte)0 : (byte)1;
 
             else if ((value.AsInteger() ?? 0) == 0)
-                cd = 0;
+                newParameter = 0;
             else
-                cd = 1;
+                newParameter = 1;
 
-            cmd[ParamUpdatePosition] = cd;
+            cmd[ParamUpdatePosition] = newParameter;
             return cmd;
         }
     }

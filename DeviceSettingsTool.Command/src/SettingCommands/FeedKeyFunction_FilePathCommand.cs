@@ -54,23 +54,23 @@ namespace DeviceSettingsTool.Command.SettingCommands
         {
             bool valid = false;
             // file path content from value
-            byte[] filepath = new byte[0];
+            byte[] bytFileBytes = new byte[0];
             int payloadSize = 0;
             // File.Exists returns false for a missing, empty or unreachable path, which leaves
             // valid false and ends in the exception below.
             if (File.Exists(value.ToString()))
             {
-                filepath = File.ReadAllBytes(value.ToString());
+                bytFileBytes = File.ReadAllBytes(value.ToString());
 
                 // An empty file returns an empty array with no header in place of a normal
                 // command.
-                if (filepath.Length == 0)
+                if (bytFileBytes.Length == 0)
                 {
                     // delete function key print template
-                    return filepath;
+                    return bytFileBytes;
                 }
 
-                payloadSize = filepath.Length + ParamBytesBeforeDataBytes; // adding the number of bytes following before data
+                payloadSize = bytFileBytes.Length + ParamBytesBeforeDataBytes; // adding the number of bytes following before data
 
                 // For example, a 200-byte file gives a payloadSize of 202, which is within the
                 // limit of 258, while a 257-byte file gives 259 and throws.
@@ -92,7 +92,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
             commandData[ParamUpdateSizePosition[0]] = byteLoHi[0];
             commandData[ParamUpdateSizePosition[1]] = byteLoHi[1];
 
-            return commandData.Concat(filepath).ToArray();
+            return commandData.Concat(bytFileBytes).ToArray();
         }
     }
 }

@@ -52,23 +52,23 @@ namespace DeviceSettingsTool.Command.SettingCommands
         {
             bool valid = false;
             // file path content from value
-            byte[] filepath = new byte[0];
+            byte[] bytFileBytes = new byte[0];
             int payloadSize = 0;
             // File.Exists returns false for a missing, empty or unreachable path, which leaves
             // valid false and ends in the exception below.
             if (File.Exists(value.ToString()))
             {
-                filepath = File.ReadAllBytes(value.ToString());
+                bytFileBytes = File.ReadAllBytes(value.ToString());
 
                 // An empty file returns an empty array with no header in place of a normal
                 // command.
-                if (filepath.Length == 0)
+                if (bytFileBytes.Length == 0)
                 {
                     // delete function key print template
-                    return filepath;
+                    return bytFileBytes;
                 }
 
-                payloadSize = filepath.Length + ParamBytesBeforeDataBytes; // adding the number of bytes following before data
+                payloadSize = bytFileBytes.Length + ParamBytesBeforeDataBytes; // adding the number of bytes following before data
 
                 // For example, a 128-byte file gives a payloadSize of 130, exactly the limit,
                 // while a 129-byte file gives 131 and throws.
@@ -90,7 +90,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
             commandData[ParamUpdateSizePosition[0]] = byteLoHi[0];
             commandData[ParamUpdateSizePosition[1]] = byteLoHi[1];
 
-            return commandData.Concat(filepath).ToArray();
+            return commandData.Concat(bytFileBytes).ToArray();
         }
     }
 }

@@ -65,7 +65,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
             Dictionary<byte, String> dicRefer = IsUse3StepsDictionary(ref modelInfo) ? dicParameter3Steps : Parameter;
             if (dicRefer.ContainsValue(value.ToString()))
             {
-                var key = dicRefer.First(x => (Value)x.Value == value).Key;
+                var key = dicRefer.First(x => x.Value == value).Key;
                 result[ParamUpdatePosition] = key;
                 return result;
             }

@@ -52,7 +52,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
             var result = _updatingCommand.ToArray();
             if (Parameter.ContainsValue(value.ToString()))
             {
-                var key = Parameter.First(x => (Value)x.Value == value).Key;
+                var key = Parameter.First(x => x.Value == value).Key;
                 result[ParamUpdatePosition] = key;
                 return result;
             }

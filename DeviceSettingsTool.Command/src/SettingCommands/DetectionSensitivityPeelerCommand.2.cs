@@ -59,7 +59,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
             var result = _updatingCommand.ToArray();
             if (Parameter.ContainsValue(value.ToString()))
             {
-                var key = Parameter.First(x => (Value) x.Value == value).Key;
+                var key = Parameter.First(x => x.Value == value).Key;
                 // The step byte lands at index 7, the trailing zero of a copy of the static
                 // template, which the next call leaves alone.
                 result[ParamUpdatePosition] = key;

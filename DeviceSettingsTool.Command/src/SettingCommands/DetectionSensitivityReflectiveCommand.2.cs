@@ -64,7 +64,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
             var result = _updatingCommand.ToArray();
             if (Parameter.ContainsValue(value.ToString()))
             {
-                var key = Parameter.First(x => (Value) x.Value == value).Key;
+                var key = Parameter.First(x => x.Value == value).Key;
                 // Index 7 is the template's final byte; the array is a fresh copy, so the
                 // returned reference does not change on later calls.
                 result[ParamUpdatePosition] = key;

@@ -64,7 +64,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
             var result = _updatingCommand.ToArray();
             if (Parameter.ContainsValue(value.ToString()))
             {
-                var key = Parameter.First(x => (Value) x.Value == value).Key;
+                var key = Parameter.First(x => x.Value == value).Key;
                 // Overwrites index 7 of a copy of the static template; callers holding an earlier
                 // result keep their byte.
                 result[ParamUpdatePosition] = key;

@@ -56,7 +56,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
             var result = _updatingCommand.ToArray();
             if (Parameter.ContainsValue(value.ToString()))
             {
-                var key = Parameter.First(x => (Value) x.Value == value).Key;
+                var key = Parameter.First(x => x.Value == value).Key;
                 // Index 9 is the last byte of a copy of the static template, written on every
                 // call.
                 result[ParamUpdatePosition] = key;

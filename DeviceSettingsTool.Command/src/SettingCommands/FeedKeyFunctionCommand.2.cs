@@ -57,7 +57,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
             var result = _updatingCommand.ToArray();
             if (Parameter.ContainsValue(value.ToString()))
             {
-                var key = Parameter.First(x => (Value) x.Value == value).Key;
+                var key = Parameter.First(x => x.Value == value).Key;
                 // The code goes into index 9, the trailing byte of a copy of the static template;
                 // the returned array is that copy.
                 result[ParamUpdatePosition] = key;

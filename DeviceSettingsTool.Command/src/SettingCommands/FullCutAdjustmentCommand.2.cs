@@ -57,7 +57,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
             var result = _updatingCommand.ToArray();
             if (Parameter.ContainsValue(value.ToString()))
             {
-                var key = Parameter.First(x => (Value) x.Value == value).Key;
+                var key = Parameter.First(x => x.Value == value).Key;
                 // Writes the code into index 8, the last byte of a copy of the static template, so
                 // earlier results stay as they were.
                 result[ParamUpdatePosition] = key;

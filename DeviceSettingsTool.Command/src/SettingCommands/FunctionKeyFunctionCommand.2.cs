@@ -55,7 +55,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
             var result = _updatingCommand.ToArray();
             if (Parameter.ContainsValue(value.ToString()))
             {
-                var key = Parameter.First(x => (Value) x.Value == value).Key;
+                var key = Parameter.First(x => x.Value == value).Key;
                 // The code goes into index 9 of a copy of the static template, which the next call
                 // leaves alone.
                 result[ParamUpdatePosition] = key;

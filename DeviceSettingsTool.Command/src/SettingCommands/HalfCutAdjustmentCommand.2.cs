@@ -58,7 +58,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
             var result = _updatingCommand.ToArray();
             if (Parameter.ContainsValue(value.ToString()))
             {
-                var key = Parameter.First(x => (Value) x.Value == value).Key;
+                var key = Parameter.First(x => x.Value == value).Key;
                 // Index 8 is the final byte of a copy of the static template and is written on
                 // each call.
                 result[ParamUpdatePosition] = key;

@@ -49,7 +49,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
             {
                 // The lookup by value is safe to take the first match because every name in the
                 // table is distinct.
-                byte paramUpdate = Parameter.First(x => (Value)x.Value == value).Key;
+                byte paramUpdate = Parameter.First(x => x.Value == value).Key;
                 // Changes a copy of the static array, so the returned command keeps this setting
                 // after the next call.
                 result[ParamUpdatePosition] = paramUpdate;

@@ -47,7 +47,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
             // Unknown names throw instead of falling back to keeping the data.
             if (Parameter.ContainsValue(value.ToString()))
             {
-                byte paramUpdate = Parameter.First(x => (Value)x.Value == value).Key;
+                byte paramUpdate = Parameter.First(x => x.Value == value).Key;
                 // Changes a copy of the static array, so the returned command keeps this setting
                 // after the next call.
                 result[ParamUpdatePosition] = paramUpdate;

@@ -49,7 +49,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
             // "3" without the plus sign is not found and throws.
             if (Parameter.ContainsValue(value.ToString()))
             {
-                byte paramUpdate = Parameter.First(x => (Value)x.Value == value).Key;
+                byte paramUpdate = Parameter.First(x => x.Value == value).Key;
                 // Changes a copy of the static array, so the returned command keeps this density
                 // after the next call.
                 result[ParamUpdatePosition] = paramUpdate;

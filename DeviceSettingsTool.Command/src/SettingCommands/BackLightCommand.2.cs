@@ -27,7 +27,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
 
         public string ParseResponse(IEnumerable<byte> pData, ModelInfo pModelInfo)
         {
-            return CommonOptions.ParseResponseNoDefault(pData, ((ISettingCommand)this).FetchingSize,
+            return CommonOptions.ParseResponseNoDefault(pData, FetchingSize,
                                                         CommonOptions.intGeneralParamFetchPosition,
                                                         CommonOptions.dicGeneralSwitchParameter,
                                                         this.GetType().Name);

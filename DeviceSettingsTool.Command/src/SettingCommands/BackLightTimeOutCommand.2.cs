@@ -29,7 +29,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
         {
             var response = data.ToList();
             // The reply must be exactly three bytes; the value is at index 2.
-            if (response.Count != ((ISettingCommand)this).FetchingSize)
+            if (response.Count != FetchingSize)
             {
                 throw new InvalidResponseException("BackLightTimeOutCommand");
             }

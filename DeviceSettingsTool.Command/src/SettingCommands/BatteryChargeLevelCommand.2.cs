@@ -37,7 +37,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
             var response = data.ToList();
             // Throws on a wrong length or on a byte that is missing from the table, so callers
             // never get an unknown value.
-            if (response.Count != ((ISettingCommand)this).FetchingSize || !Parameter.ContainsKey(response[ParamFetchPosition]))
+            if (response.Count != FetchingSize || !Parameter.ContainsKey(response[ParamFetchPosition]))
             {
                 throw new InvalidResponseException("BatteryChargeLevelCommand");
             }

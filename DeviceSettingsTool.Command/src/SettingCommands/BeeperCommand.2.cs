@@ -49,7 +49,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
             // Parsing and updating must choose the same table, or a value read back would not
             // round-trip.
             Dictionary<byte, String> dicRefer = IsUse3StepsDictionary(ref modelInfo) ? dicParameter3Steps : Parameter;
-            if (response.Count != ((ISettingCommand)this).FetchingSize || !dicRefer.ContainsKey(response[ParamFetchPosition]))
+            if (response.Count != FetchingSize || !dicRefer.ContainsKey(response[ParamFetchPosition]))
             {
                 throw new InvalidResponseException("BeeperCommand");
             }

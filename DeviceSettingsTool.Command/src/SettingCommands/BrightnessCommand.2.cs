@@ -37,7 +37,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
         {
             var response = data.ToList();
             // A level byte outside 0-2 throws rather than mapping to a default.
-            if (response.Count != ((ISettingCommand)this).FetchingSize || !Parameter.ContainsKey(response[ParamFetchPosition]))
+            if (response.Count != FetchingSize || !Parameter.ContainsKey(response[ParamFetchPosition]))
             {
                 throw new InvalidResponseException("BrightnessCommand");
             }

@@ -30,7 +30,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
         {
             var response = pData.ToList();
 
-            if (response.Count != ((ISettingCommand)this).FetchingSize)
+            if (response.Count != FetchingSize)
             {
                 throw new InvalidResponseException(this.GetType().Name);
             }

@@ -29,7 +29,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
         {
             var response = data.ToList();
             // The reply must be exactly six bytes; the value is at index 5.
-            if (response.Count != ((ISettingCommand)this).FetchingSize)
+            if (response.Count != FetchingSize)
             {
                 throw new InvalidResponseException("ClockFunction_TimeZoneCommand");
             }

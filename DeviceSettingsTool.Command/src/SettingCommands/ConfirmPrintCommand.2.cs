@@ -36,7 +36,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
         {
             var response = data.ToList();
             // Throws on a wrong length, or when the value byte is neither 0 nor 1.
-            if (response.Count != ((ISettingCommand)this).FetchingSize || !Parameter.ContainsKey(response[ParamFetchPosition]))
+            if (response.Count != FetchingSize || !Parameter.ContainsKey(response[ParamFetchPosition]))
             {
                 throw new InvalidResponseException("ConfirmPrintCommand");
             }

@@ -41,7 +41,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
         {
             var response = data.ToList();
             // Throws on a wrong length, or on a byte outside the table.
-            if (response.Count != ((ISettingCommand)this).FetchingSize || !Parameter.ContainsKey(response[ParamFetchPosition]))
+            if (response.Count != FetchingSize || !Parameter.ContainsKey(response[ParamFetchPosition]))
             {
                 throw new InvalidResponseException("ContentsCommand");
             }

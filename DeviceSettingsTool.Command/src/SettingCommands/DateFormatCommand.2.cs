@@ -49,7 +49,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
         {
             var response = data.ToList();
             // Throws on a wrong length, or on a byte above 11.
-            if (response.Count != ((ISettingCommand)this).FetchingSize || !Parameter.ContainsKey(response[ParamFetchPosition]))
+            if (response.Count != FetchingSize || !Parameter.ContainsKey(response[ParamFetchPosition]))
             {
                 throw new InvalidResponseException("DateFormatCommand");
             }

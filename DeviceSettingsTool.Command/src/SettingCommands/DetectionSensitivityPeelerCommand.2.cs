@@ -46,8 +46,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
                 throw new InvalidResponseException(nameof(DetectionSensitivityPeelerCommand));
             }
 
-            var result = Parameter[bytes[ParamFetchPosition]];
-            return result;
+            return Parameter[bytes[ParamFetchPosition]];
         }
 
         /// <summary>

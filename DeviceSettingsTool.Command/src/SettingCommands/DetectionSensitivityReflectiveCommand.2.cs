@@ -51,8 +51,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
                 throw new InvalidResponseException(nameof(DetectionSensitivityReflectiveCommand));
             }
 
-            var result = Parameter[bytes[ParamFetchPosition]];
-            return result;
+            return Parameter[bytes[ParamFetchPosition]];
         }
 
         /// <summary>

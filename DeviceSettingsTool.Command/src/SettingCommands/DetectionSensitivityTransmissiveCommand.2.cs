@@ -52,8 +52,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
                 throw new InvalidResponseException(nameof(DetectionSensitivityTransmissiveCommand));
             }
 
-            var result = Parameter[bytes[ParamFetchPosition]];
-            return result;
+            return Parameter[bytes[ParamFetchPosition]];
         }
 
         /// <summary>

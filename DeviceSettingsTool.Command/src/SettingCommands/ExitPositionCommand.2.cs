@@ -44,8 +44,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
                 throw new InvalidResponseException(nameof(ExitPositionCommand));
             }
 
-            var result = Parameter[bytes[ParamFetchPosition]];
-            return result;
+            return Parameter[bytes[ParamFetchPosition]];
         }
 
         /// <summary>

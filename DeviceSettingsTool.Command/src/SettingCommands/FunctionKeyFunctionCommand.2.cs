@@ -43,8 +43,7 @@ namespace DeviceSettingsTool.Command.SettingCommands
                 throw new InvalidResponseException(nameof(FunctionKeyFunctionCommand));
             }
 
-            var result = Parameter[bytes[ParamFetchPosition]];
-            return result;
+            return Parameter[bytes[ParamFetchPosition]];
         }
 
         /// <summary>

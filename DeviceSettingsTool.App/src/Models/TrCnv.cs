@@ -40,8 +40,8 @@ namespace DeviceSettingsTool.App.Models
             {
                 // Returns IntPtr.Zero when the library failed to load or does not export this
                 // name, and then no delegate (null) is returned.
-                IntPtr isAllocCallLog = NativeMethods.GetProcAddress(hLib, pAPIName);
-                return IntPtr.Zero == isAllocCallLog ? null : Marshal.GetDelegateForFunctionPointer(isAllocCallLog, pType);
+                IntPtr procAddress = NativeMethods.GetProcAddress(hLib, pAPIName);
+                return IntPtr.Zero == procAddress ? null : Marshal.GetDelegateForFunctionPointer(procAddress, pType);
             }
 
             /// <summary>

@@ -13,10 +13,9 @@ namespace DeviceSettingsTool.App.Models.Services
     public interface IDeviceCommunicationService
     {
         /// <summary>
-        /// The third parameter is a ModelDescription despite its name; the bool result reports
-        /// whether the settings were sent.
+        /// The bool result reports whether the settings were sent.
         /// </summary>
-        Task<bool> UpdateSettingsAsync(Printer printer, IEnumerable<IConfigurationAggregatable> configrations, ModelDescription modelDescriptionService);
+        Task<bool> UpdateSettingsAsync(Printer printer, IEnumerable<IConfigurationAggregatable> configrations, ModelDescription modelDescription);
         /// <summary>
         /// Returns setting names paired with the values read back for the given configurations.
         /// </summary>

@@ -41,10 +41,8 @@ namespace DeviceSettingsTool.App.Views
 
             // The clock uses 12-hour mode when the culture's long time pattern contains the "tt"
             // designator and 24-hour mode otherwise.
-            DateTime current = DateTime.Now;
-            var varx = current.Date.ToString();
-            string culture = CultureInfo.CurrentCulture.DateTimeFormat.LongTimePattern;
-            if (culture.Contains("tt"))
+            string longTimePattern = CultureInfo.CurrentCulture.DateTimeFormat.LongTimePattern;
+            if (longTimePattern.Contains("tt"))
             {
                 DisplayTime = DeviceSettingsTool.App.ViewModels.TimeFormat.Is12Hour;
             }
@@ -64,13 +62,13 @@ namespace DeviceSettingsTool.App.Views
             int.TryParse(minute.Text, out min);
             int hr;
             int.TryParse(hour.Text, out hr);
-            var culture = CultureInfo.CurrentCulture.DateTimeFormat;
-            var am = culture.AMDesignator;
-            var pm = culture.PMDesignator;
-            DateTime until;
-            // If the date text does not parse, until stays DateTime.MinValue, and any rollover
-            // writes the day after it.
-            DateTime.TryParse(date.Text, out until);
+            var dateTimeFormat = CultureInfo.CurrentCulture.DateTimeFormat;
+            var am = dateTimeFormat.AMDesignator;
+            var pm = dateTimeFormat.PMDesignator;
+            DateTime currentDate;
+            // If the date text does not parse, currentDate stays DateTime.MinValue, and any
+            // rollover writes the day after it.
+            DateTime.TryParse(date.Text, out currentDate);
 
             // Seconds carry into minutes and minutes carry into hours. For example, 11:59:59
             // becomes 12:00:00 on the next tick.
@@ -91,13 +89,13 @@ namespace DeviceSettingsTool.App.Views
                         ampm.Text = ampm.Text == am ? pm : am;
                         if (ampm.Text == am)
                         {
-                            date.Text = until.AddDays(1).Date.ToString();
+                            date.Text = currentDate.AddDays(1).Date.ToString();
                         }
                     }
                     else if (hr == 24 && DisplayTime == DeviceSettingsTool.App.ViewModels.TimeFormat.Is24Hour)
                     {
                         hr = 0;
-                        date.Text = until.AddDays(1).Date.ToString();
+                        date.Text = currentDate.AddDays(1).Date.ToString();
                     }
                     // Hours are written without padding, while minutes and seconds are always
                     // written as two digits.
@@ -280,7 +278,6 @@ namespace DeviceSettingsTool.App.Views
         {
             if (currentTextBox == hour)
                 return;
-            int currentIndex = _segments.FindIndex(box => box == currentTextBox);
             // The selection is cleared before leaving so the segment does not keep its select-all
             // highlight.
             currentTextBox.SelectionLength = 0;

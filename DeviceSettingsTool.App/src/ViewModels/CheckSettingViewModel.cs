@@ -178,7 +178,7 @@ namespace DeviceSettingsTool.App.ViewModels
                                 }
                             case PanelType.FileBrowse:
                                 {
-                                    if (keyValuePair.Value == (Value)"ProgramSettings")
+                                    if (keyValuePair.Value == "ProgramSettings")
                                     {
                                         // The path comes from the separate "<panel>_FilePath"
                                         // setting. A missing entry gives null, which concatenates

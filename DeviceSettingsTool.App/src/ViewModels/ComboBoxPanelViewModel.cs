@@ -125,7 +125,7 @@ namespace DeviceSettingsTool.App.ViewModels
                         // If the printer value is not among the options, defaultOption stays null
                         // yet isChangeDefaultOption is still false, so the feature default below
                         // is used instead of the locale one.
-                        defaultOption = options.Find(opt => (Value)opt.Name == setting.Value);
+                        defaultOption = options.Find(opt => opt.Name == setting.Value);
                         isChangeDefaultOption = false;
                         break;
                     }

@@ -46,7 +46,7 @@ namespace DeviceSettingsTool.App.ViewModels
         {
             // The drop-down's own value is always emitted first; SelectedOption must not be null
             // or this throws.
-            var list = new List<KeyValuePair<string, Value>>() { new KeyValuePair<string, Value>(Name, (Value)SelectedOption.Name) };
+            var list = new List<KeyValuePair<string, Value>>() { new KeyValuePair<string, Value>(Name, SelectedOption.Name) };
 
             // Child values are skipped while "Off" is selected, unless every setting is requested.
             if (pIsAllSettings || IsEnableChildControl(SelectedOption.Name))
@@ -105,9 +105,9 @@ namespace DeviceSettingsTool.App.ViewModels
                 {
                     // Only the first non-null setting for this feature is used; if it matches no
                     // option, the feature default is used.
-                    if (setting.Key == strName && !((Value)setting.Value).IsNull())
+                    if (setting.Key == strName && !setting.Value.IsNull())
                     {
-                        objSelectedOption = lstOptions.Find(opt => (Value)opt.Name == (Value)setting.Value);
+                        objSelectedOption = lstOptions.Find(opt => opt.Name == setting.Value);
                         break;
                     }
                 }

@@ -174,17 +174,17 @@ namespace DeviceSettingsTool.App.ViewModels
             string name = panel.Name;
             // A parameter whose Name equals the panel name must exist, because the code below
             // reads its members without checking for null.
-            ComboBoxWithDateTimeParameter parameter = capabilities.ComboBoxWithDateTimeParameters.FirstOrDefault<ComboBoxWithDateTimeParameter>((Func<ComboBoxWithDateTimeParameter, bool>)(x => x.Name == name));
+            ComboBoxWithDateTimeParameter parameter = capabilities.ComboBoxWithDateTimeParameters.FirstOrDefault(x => x.Name == name);
 
-            List<ComboBoxItemViewModel> combo1Items = parameter.Combo1Options.Select<string, ComboBoxItemViewModel>((op => new ComboBoxItemViewModel(parameter.Combo1Name + "_" + op, op))).ToList<ComboBoxItemViewModel>();
+            List<ComboBoxItemViewModel> combo1Items = parameter.Combo1Options.Select(op => new ComboBoxItemViewModel(parameter.Combo1Name + "_" + op, op)).ToList();
             (ComboBoxItemViewModel, bool) combo1Default = GetDefaultOption(printerSettings, parameter.Combo1Name, combo1Items, parameter.Combo1Default);
             ComboBoxItemViewModel defaultCombo1Item = combo1Default.Item1;
 
-            List<ComboBoxItemViewModel> combo2Items = parameter.Combo2Options.Select<string, ComboBoxItemViewModel>((op => new ComboBoxItemViewModel(parameter.Combo2Name + "_" + op, op))).ToList<ComboBoxItemViewModel>();
+            List<ComboBoxItemViewModel> combo2Items = parameter.Combo2Options.Select(op => new ComboBoxItemViewModel(parameter.Combo2Name + "_" + op, op)).ToList();
             (ComboBoxItemViewModel, bool) combo2Default = GetDefaultOption(printerSettings, parameter.Combo2Name, combo2Items, parameter.Combo2Default);
             ComboBoxItemViewModel defaultCombo2Item = combo2Default.Item1;
 
-            List<ComboBoxItemViewModel> combo3Items = parameter.Combo3Options.Select<string, ComboBoxItemViewModel>((op => new ComboBoxItemViewModel(parameter.Combo3Name + "_" + op, op))).ToList<ComboBoxItemViewModel>();
+            List<ComboBoxItemViewModel> combo3Items = parameter.Combo3Options.Select(op => new ComboBoxItemViewModel(parameter.Combo3Name + "_" + op, op)).ToList();
             (ComboBoxItemViewModel, bool) combo3Default = GetDefaultOption(printerSettings, parameter.Combo3Name, combo3Items, parameter.Combo3Default);
             ComboBoxItemViewModel defaultCombo3Item = combo3Default.Item1;
             bool defaultCombo3IsChanged = combo3Default.Item2;
@@ -214,9 +214,9 @@ namespace DeviceSettingsTool.App.ViewModels
                     // The first setting with this name and a non-null value decides the result. If
                     // no option matches that value, the configured default name is used instead,
                     // but the flag still reports false.
-                    if (setting.Key == name && !((DeviceSettingsTool.Command.Value)setting.Value).IsNull())
+                    if (setting.Key == name && !setting.Value.IsNull())
                     {
-                        defaultOption = options.Find((Predicate<ComboBoxItemViewModel>)(opt => (Value)(string)opt.Name == setting.Value));
+                        defaultOption = options.Find(opt => opt.Name == setting.Value);
                         flag = false;
                         break;
                     }
@@ -224,7 +224,7 @@ namespace DeviceSettingsTool.App.ViewModels
             }
             if (defaultOption == null)
             {
-                defaultOption = options.Find((Predicate<ComboBoxItemViewModel>)(opt => opt.Name == defaultPrameter));
+                defaultOption = options.Find(opt => opt.Name == defaultPrameter);
             }
             // The flag is true only when the device supplied no usable value for this name. The
             // constructor then replaces the time-zone default with one picked from the culture.

@@ -445,7 +445,7 @@ namespace DeviceSettingsTool.App.ViewModels
                 {
                     foreach (var _option in modelInitialization.Settings.Options)
                     {
-                        KeyValuePair<string, Value> keyValuePair = new KeyValuePair<string, Value>(_option.Name, (Value)_option.Value);
+                        KeyValuePair<string, Value> keyValuePair = new KeyValuePair<string, Value>(_option.Name, _option.Value);
                         printerSettings.Add(keyValuePair);
                     }
                     // The saved values are pushed through PrinterSettings so the tabs show them,

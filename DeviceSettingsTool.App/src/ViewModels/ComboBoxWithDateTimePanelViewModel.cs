@@ -25,7 +25,7 @@ namespace DeviceSettingsTool.App.ViewModels
         private string _currentSecond;
         private string _currentAMPM;
         private DateTime _currentDate;
-        private string _nowTime;
+        private string _nowDate;
         private string _text;
         public ComboBoxWithDateTimePanelViewModel()
           : this("Default display id", "Default display id", "Default display id", "Default display id", null, null, null, null, null, null, false)
@@ -206,7 +206,7 @@ namespace DeviceSettingsTool.App.ViewModels
         public static (ComboBoxItemViewModel defaultOption, bool defaultChanged) GetDefaultOption(List<KeyValuePair<string, Value>> printerSettings, string name, List<ComboBoxItemViewModel> options, string defaultPrameter)
         {
             ComboBoxItemViewModel defaultOption = null;
-            bool flag = true;
+            bool defaultChanged = true;
             if (printerSettings != null)
             {
                 foreach (KeyValuePair<string, Value> setting in printerSettings)
@@ -217,7 +217,7 @@ namespace DeviceSettingsTool.App.ViewModels
                     if (setting.Key == name && !setting.Value.IsNull())
                     {
                         defaultOption = options.Find(opt => opt.Name == setting.Value);
-                        flag = false;
+                        defaultChanged = false;
                         break;
                     }
                 }
@@ -228,7 +228,7 @@ namespace DeviceSettingsTool.App.ViewModels
             }
             // The flag is true only when the device supplied no usable value for this name. The
             // constructor then replaces the time-zone default with one picked from the culture.
-            return (defaultOption, flag);
+            return (defaultOption, defaultChanged);
         }
 
         private void ChangeDefaultOption()
@@ -512,10 +512,10 @@ namespace DeviceSettingsTool.App.ViewModels
 
         public string NowDate
         {
-            get { return _nowTime; }
+            get { return _nowDate; }
             set
             {
-                this.RaiseAndSetIfChanged(ref _nowTime, value);
+                this.RaiseAndSetIfChanged(ref _nowDate, value);
             }
         }
 

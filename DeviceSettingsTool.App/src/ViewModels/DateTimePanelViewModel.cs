@@ -237,13 +237,13 @@ namespace DeviceSettingsTool.App.ViewModels
         public string PMDesignator { get; set; }
         public string TimeSeparator { get; set; }
         
-        private string _nowTime;
+        private string _nowDate;
         public string NowDate
         {
-            get => _nowTime;
+            get => _nowDate;
             set
             {
-                this.RaiseAndSetIfChanged(ref _nowTime, value);
+                this.RaiseAndSetIfChanged(ref _nowDate, value);
             }
         }
         private string _text;

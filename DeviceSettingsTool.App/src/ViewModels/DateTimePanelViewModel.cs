@@ -227,9 +227,7 @@ namespace DeviceSettingsTool.App.ViewModels
             set
             {
                 this.RaiseAndSetIfChanged(ref _currentDate, value);
-                DateTime currentDate = CurrentDate;
-                currentDate = currentDate.Date;
-                Text = currentDate.ToString();
+                Text = CurrentDate.Date.ToString();
             }
         }
 

@@ -77,8 +77,7 @@ namespace DeviceSettingsTool.App.ViewModels
             var Values = new List<KeyValuePair<string, bool>>();
             foreach (var child in children)
             {
-                var result = child.AggregateConfigurations();
-                Values.Add(result);
+                Values.Add(child.AggregateConfigurations());
             }
             return Values;
         }

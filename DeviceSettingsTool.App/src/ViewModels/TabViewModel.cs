@@ -61,8 +61,7 @@ namespace DeviceSettingsTool.App.ViewModels
         /// </summary>
         public KeyValuePair<string, bool> AggregateDisableCheck()
         {
-            var keyValue = new KeyValuePair<string, bool>( this.DisplayNameID, this.IsDisableSettings);
-            return keyValue;
+            return new KeyValuePair<string, bool>( this.DisplayNameID, this.IsDisableSettings);
         }
 
         /// <summary>

@@ -41,8 +41,6 @@ namespace DeviceSettingsTool.App.Views
                     Close();
                 });
 
-            var ci = System.Globalization.CultureInfo.CurrentCulture;
-
             // フォーカスをOKボタンに移動
             FocusManager.SetFocusedElement(
                 FocusManager.GetFocusScope(OKButton), OKButton);

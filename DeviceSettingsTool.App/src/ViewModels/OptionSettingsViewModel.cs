@@ -49,7 +49,9 @@ namespace DeviceSettingsTool.App.ViewModels
             get { return _doNotShowFetchError; }
             set { this.RaiseAndSetIfChanged(ref _doNotShowFetchError, value); }
         }
-        public bool DoNotShowFetchErrorDefault { get; set; }        private static string AppDataDirectory()
+        public bool DoNotShowFetchErrorDefault { get; set; }
+
+        private static string AppDataDirectory()
         {
             return Path.Combine(
                 Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData),

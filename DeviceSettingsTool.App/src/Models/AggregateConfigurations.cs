@@ -6,6 +6,7 @@ using DeviceSettingsTool.Command;
 using DeviceSettingsTool.App.ViewModels;
 using DeviceSettingsTool.App.ViewModels.Components;
 using DeviceSettingsTool.App.Exceptions;
+using DeviceSettingsTool.App.Models.Configurations;
 using System.IO;
 using WpfMessageBox = System.Windows.MessageBox;
 
@@ -155,7 +156,7 @@ namespace DeviceSettingsTool.App.Models
                 // Two bytes are added to the file length before comparing, so the file itself may
                 // be at most 128 bytes; for example a 129-byte file gives 131 > 130 and is
                 // rejected.
-                if (b.Length + 2 > 130)
+                if (b.Length + Constants.ParamBytesBeforeDataBytes > Constants.MaxFunctionKeyFileSize + Constants.ParamBytesBeforeDataBytes)
                 {
                     throw new ReadKeyFileException("FunctionKeyFunction_SizeOver");
                 }
@@ -188,7 +189,7 @@ namespace DeviceSettingsTool.App.Models
 
                 // The feed key has a larger limit than the function and menu keys: files up to 256
                 // bytes pass, so 257 bytes gives 259 > 258.
-                if (b.Length + 2 > 258)
+                if (b.Length + Constants.ParamBytesBeforeDataBytes > Constants.MaxFeedKeyFileSize + Constants.ParamBytesBeforeDataBytes)
                 {
                     throw new ReadKeyFileException("FeedKeyFunction_SizeOver");
                 }
@@ -220,7 +221,7 @@ namespace DeviceSettingsTool.App.Models
                 }
 
                 // Same limit as the function key file, so at most 128 bytes are allowed.
-                if (b.Length + 2 > 130)
+                if (b.Length + Constants.ParamBytesBeforeDataBytes > Constants.MaxMenuKeyFileSize + Constants.ParamBytesBeforeDataBytes)
                 {
                     throw new ReadKeyFileException("MenuKeyFunction_SizeOver");
                 }

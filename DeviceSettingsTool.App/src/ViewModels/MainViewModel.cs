@@ -909,7 +909,7 @@ namespace DeviceSettingsTool.App.ViewModels
                 {
                     // The number is passed to the warning text as the size limit: 256 for the feed
                     // key file and 128 for the function and menu key files.
-                    new MessageDialogServiceHolder().GetService().ShowMessageDialogWarning("FileSizeOverMessage_FeedKeyFunction", 256);
+                    new MessageDialogServiceHolder().GetService().ShowMessageDialogWarning("FileSizeOverMessage_FeedKeyFunction", Constants.MaxFeedKeyFileSize);
                     result = false;
                 }
                 else if (e.Message == "FunctionKeyFunction_Empty")
@@ -924,7 +924,7 @@ namespace DeviceSettingsTool.App.ViewModels
                 }
                 else if (e.Message == "FunctionKeyFunction_SizeOver")
                 {
-                    new MessageDialogServiceHolder().GetService().ShowMessageDialogWarning("FileSizeOverMessage_FunctionKeyFunction", 128);
+                    new MessageDialogServiceHolder().GetService().ShowMessageDialogWarning("FileSizeOverMessage_FunctionKeyFunction", Constants.MaxFunctionKeyFileSize);
                     result = false;
                 }
                 else if (e.Message == "MenuKeyFunction_Empty")
@@ -939,7 +939,7 @@ namespace DeviceSettingsTool.App.ViewModels
                 }
                 else if (e.Message == "MenuKeyFunction_SizeOver")
                 {
-                    new MessageDialogServiceHolder().GetService().ShowMessageDialogWarning("FileSizeOverMessage_MenuKeyFunction", 128);
+                    new MessageDialogServiceHolder().GetService().ShowMessageDialogWarning("FileSizeOverMessage_MenuKeyFunction", Constants.MaxMenuKeyFileSize);
                     result = false;
                 }
             }

@@ -505,8 +505,8 @@ namespace DeviceSettingsTool.App.ViewModels
                 "SaveCommandFile_CommandFiles",
                 "SaveCommandFile_AllFiles"
             };
-            var _modelInfo = _modelDescriptionService.FindModelDescription(SelectedPrinter);
-            bool isSupportBLF = IsSupportBLFFile(ref _modelInfo);
+            var _modelDescription = _modelDescriptionService.FindModelDescription(SelectedPrinter);
+            bool isSupportBLF = IsSupportBLFFile(ref _modelDescription);
             AppendBLFFilter(isSupportBLF, ref _fileType);
 
             var path = fileDialogService.GetPathWithDialog(_fileType, outputName);
@@ -974,11 +974,11 @@ namespace DeviceSettingsTool.App.ViewModels
         /// </summary>
         internal static string AppDataDirectory() => Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), ID.AppDataDirectory);
 
-        private static bool IsSupportBLFFile(ref ModelDescription pModelInfo)
+        private static bool IsSupportBLFFile(ref ModelDescription pModelDescription)
         {
             // Only series '5' models with one of the listed model codes can save .blf command
             // files; every other model gets the plain filters only.
-            if ('5' == pModelInfo.SeriesCode)
+            if ('5' == pModelDescription.SeriesCode)
             {
                 var Series5_Models = new char[]
                 {
@@ -999,11 +999,11 @@ namespace DeviceSettingsTool.App.ViewModels
                 Convert.ToChar(ModelCode.Code_h),
                 Convert.ToChar(ModelCode.Code_i)
                 };
-                var chrModelCode = pModelInfo.ModelCode;
-                var idx = Array.Find(Series5_Models, pModelCode => pModelCode == chrModelCode);
+                var chrModelCode = pModelDescription.ModelCode;
+                var chrFoundCode = Array.Find(Series5_Models, pModelCode => pModelCode == chrModelCode);
                 // Array.Find returns default(char), '\0', when no element matches, so this test
                 // means the model code is in the list.
-                if (idx != '\0')
+                if (chrFoundCode != '\0')
                 {
                     return true;
                 }

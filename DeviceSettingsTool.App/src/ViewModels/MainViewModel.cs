@@ -96,7 +96,7 @@ namespace DeviceSettingsTool.App.ViewModels
             set => this.RaiseAndSetIfChanged(ref _selectedTab, value);
         }
 
-        public int SelectedTabCount { get; set; }
+        public int SelectedTabIndex { get; set; }
         public CommonDescription CommonDescription { get; set; }
 
         public ModelDescription SelectedModelDescription { get; set; }
@@ -281,7 +281,7 @@ namespace DeviceSettingsTool.App.ViewModels
             Observable.Merge(tabs).ToProperty(this, x => x.Tabs, out _tabs);
 
             // After a fetch (No) the user stays on the tab index they had; every other rebuild
-            // returns to the first tab. SelectedTabCount must stay below the new tab count for the
+            // returns to the first tab. SelectedTabIndex must stay below the new tab count for the
             // fetch case.
             this.WhenAnyValue(x => x.Tabs)
                 .Where(x => x.Count > 0)
@@ -294,10 +294,10 @@ namespace DeviceSettingsTool.App.ViewModels
                     }
                     else
                     {
-                        SelectedTab = x[SelectedTabCount];
+                        SelectedTab = x[SelectedTabIndex];
                     }
                 });
-            SelectedTabCount = 0;
+            SelectedTabIndex = 0;
             // The index is tracked by DisplayNameID rather than by reference, because rebuilt tabs
             // are new objects.
             this.WhenAnyValue(x => x.SelectedTab)
@@ -307,7 +307,7 @@ namespace DeviceSettingsTool.App.ViewModels
                     {
                         if (Tabs[i].DisplayNameID == x?.DisplayNameID)
                         {
-                            SelectedTabCount = i;
+                            SelectedTabIndex = i;
                         }
                     }
                 });

@@ -42,12 +42,12 @@ namespace DeviceSettingsTool.App.ViewModels
         /// A null list leaves Settings empty. Entries keep input order, and each value is converted
         /// with AsString.
         /// </summary>
-        public CheckPrinterInfoViewModel(List<KeyValuePair<string, Value>> pLstCheckPrinterInfoCommand)
+        public CheckPrinterInfoViewModel(List<KeyValuePair<string, Value>> pLstPrinterInfo)
         {
             Settings = new List<Setting>();
-            if (pLstCheckPrinterInfoCommand != null)
+            if (pLstPrinterInfo != null)
             {
-                foreach (var item in pLstCheckPrinterInfoCommand)
+                foreach (var item in pLstPrinterInfo)
                 {
                     Settings.Add(new Setting { Name = item.Key, Value = item.Value.AsString() });
                 }

@@ -1042,8 +1042,8 @@ namespace DeviceSettingsTool.App.ViewModels
             }
             // Requires a tab with DisplayNameID "BasicTab"; the AutoPowerOff combo box is searched
             // only in its "PowerSettings" group boxes.
-            var tabs = Tabs.FirstOrDefault(t => t.DisplayNameID == "BasicTab").Children;
-            foreach (var child in tabs)
+            var basicTabPanels = Tabs.FirstOrDefault(t => t.DisplayNameID == "BasicTab").Children;
+            foreach (var child in basicTabPanels)
             {
                 if (!(child is GroupBoxPanelViewModel groupboxViewModel) ||
                     groupboxViewModel.DisplayNameID != "PowerSettings")
@@ -1088,8 +1088,8 @@ namespace DeviceSettingsTool.App.ViewModels
             List<ComboBoxItemViewModel> options = AutoPowerOffSetting.Options
                     .Select(op => new ComboBoxItemViewModel(AutoPowerOffSetting.Name + "_" + op, op))
                     .ToList();
-            var tabs = Tabs.FirstOrDefault(t => t.DisplayNameID == "BasicTab").Children;
-            foreach (var child in tabs)
+            var basicTabPanels = Tabs.FirstOrDefault(t => t.DisplayNameID == "BasicTab").Children;
+            foreach (var child in basicTabPanels)
             {
                 if (!(child is GroupBoxPanelViewModel groupboxViewModel) ||
                     groupboxViewModel.DisplayNameID != "PowerSettings")

@@ -352,14 +352,14 @@ namespace DeviceSettingsTool.App.Views
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void Button_Click(object sender, RoutedEventArgs e)
+        private void ApplyButton_Click(object sender, RoutedEventArgs e)
         {
             // The context menu opens directly below the button and is at least as wide as the
             // button. Marking the event handled stops it from being processed further.
-            button.ContextMenu.PlacementTarget = button;
-            button.ContextMenu.Placement = PlacementMode.Bottom;
-            button.ContextMenu.MinWidth = button.Width;
-            button.ContextMenu.IsOpen = true;
+            applyButton.ContextMenu.PlacementTarget = applyButton;
+            applyButton.ContextMenu.Placement = PlacementMode.Bottom;
+            applyButton.ContextMenu.MinWidth = applyButton.Width;
+            applyButton.ContextMenu.IsOpen = true;
             e.Handled = true;
         }
 
@@ -368,16 +368,16 @@ namespace DeviceSettingsTool.App.Views
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void Button_PreviewKeyDown(object sender, KeyEventArgs e)
+        private void ApplyButton_PreviewKeyDown(object sender, KeyEventArgs e)
         {
             // Only the Down arrow opens the menu. Other keys are left unhandled so the button
             // keeps its normal keyboard behaviour.
             if(e.Key == Key.Down)
             {
-                button.ContextMenu.PlacementTarget = button;
-                button.ContextMenu.Placement = PlacementMode.Bottom;
-                button.ContextMenu.MinWidth = button.Width;
-                button.ContextMenu.IsOpen = true;
+                applyButton.ContextMenu.PlacementTarget = applyButton;
+                applyButton.ContextMenu.Placement = PlacementMode.Bottom;
+                applyButton.ContextMenu.MinWidth = applyButton.Width;
+                applyButton.ContextMenu.IsOpen = true;
                 e.Handled = true;
             }
         }
@@ -387,12 +387,12 @@ namespace DeviceSettingsTool.App.Views
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void Button2_Click(object sender, RoutedEventArgs e)
+        private void FetchButton_Click(object sender, RoutedEventArgs e)
         {
-            button2.ContextMenu.PlacementTarget = button2;
-            button2.ContextMenu.Placement = PlacementMode.Bottom;
-            button2.ContextMenu.MinWidth = button2.Width;
-            button2.ContextMenu.IsOpen = true;
+            fetchButton.ContextMenu.PlacementTarget = fetchButton;
+            fetchButton.ContextMenu.Placement = PlacementMode.Bottom;
+            fetchButton.ContextMenu.MinWidth = fetchButton.Width;
+            fetchButton.ContextMenu.IsOpen = true;
             e.Handled = true;
         }
 
@@ -401,14 +401,14 @@ namespace DeviceSettingsTool.App.Views
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void Button2_PreviewKeyDown(object sender, KeyEventArgs e)
+        private void FetchButton_PreviewKeyDown(object sender, KeyEventArgs e)
         {
             if (e.Key == Key.Down)
             {
-                button2.ContextMenu.PlacementTarget = button2;
-                button2.ContextMenu.Placement = PlacementMode.Bottom;
-                button2.ContextMenu.MinWidth = button2.Width;
-                button2.ContextMenu.IsOpen = true;
+                fetchButton.ContextMenu.PlacementTarget = fetchButton;
+                fetchButton.ContextMenu.Placement = PlacementMode.Bottom;
+                fetchButton.ContextMenu.MinWidth = fetchButton.Width;
+                fetchButton.ContextMenu.IsOpen = true;
                 e.Handled = true;
             }
         }

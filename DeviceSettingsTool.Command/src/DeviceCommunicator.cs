@@ -401,24 +401,13 @@ namespace DeviceSettingsTool.Command
                                 // Full 256-byte blocks are read while more than 256 bytes remain,
                                 // and the remainder is read in one last step. For example, a
                                 // 600-byte log is read as 256, 256 and then 88.
-                                if (logFileSize - totalRead > readSize)
-                                {
-                                    Byte[] readData = Reader.ReadBytes(readSize);
-                                    // One code page 932 decoder reads every block, so a character
-                                    // split by a block boundary is kept for the next block.
-                                    Char[] logdata = new Char[decoder.GetCharCount(readData, 0, readData.Length)];
-                                    decoder.GetChars(readData, 0, readData.Length, logdata, 0);
-                                    writer.Write(logdata);
-                                    totalRead += readData.Length;
-                                }
-                                else
-                                {
-                                    Byte[] readData = Reader.ReadBytes((Int32)(logFileSize - totalRead));
-                                    Char[] logdata = new Char[decoder.GetCharCount(readData, 0, readData.Length)];
-                                    decoder.GetChars(readData, 0, readData.Length, logdata, 0);
-                                    writer.Write(logdata);
-                                    totalRead += readData.Length;
-                                }
+                                Byte[] readData = Reader.ReadBytes((Int32)Math.Min(logFileSize - totalRead, readSize));
+                                // One code page 932 decoder reads every block, so a character
+                                // split by a block boundary is kept for the next block.
+                                Char[] logdata = new Char[decoder.GetCharCount(readData, 0, readData.Length)];
+                                decoder.GetChars(readData, 0, readData.Length, logdata, 0);
+                                writer.Write(logdata);
+                                totalRead += readData.Length;
 
                                 if (totalRead >= logFileSize)
                                     break;

@@ -34,7 +34,6 @@ namespace DeviceSettingsTool.App.Views
             dispatcherTimer = new System.Windows.Threading.DispatcherTimer(System.Windows.Threading.DispatcherPriority.Normal);
             dispatcherTimer.Interval = new TimeSpan(0,0,1);            
             dispatcherTimer.Tick += new EventHandler(dispatcherTimer_Tick);
-            dispatcherTimer.Start();
             // A running timer keeps the view alive, so it runs only while the view is loaded.
             Loaded += (sender, e) => dispatcherTimer.Start();
             Unloaded += (sender, e) => dispatcherTimer.Stop();

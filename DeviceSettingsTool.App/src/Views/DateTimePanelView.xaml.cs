@@ -41,7 +41,6 @@ namespace DeviceSettingsTool.App.Views
             dispatcherTimer = new DispatcherTimer(DispatcherPriority.Normal);
             dispatcherTimer.Interval = new TimeSpan(0, 0, 1);
             dispatcherTimer.Tick += dispatcherTimer_Tick;
-            dispatcherTimer.Start();
             // A running timer keeps the view alive, so it runs only while the view is loaded.
             Loaded += (sender, e) => dispatcherTimer.Start();
             Unloaded += (sender, e) => dispatcherTimer.Stop();

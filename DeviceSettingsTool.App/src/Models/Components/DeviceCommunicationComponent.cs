@@ -179,7 +179,6 @@ namespace DeviceSettingsTool.App.Models.Components
                 var modelInfo = CreateModelInfo(pModelDescription);
 				if (await objCommandFileWriter.WriteCommandFileAsync(setValueArray, modelInfo) == false)
 				{
-					File.Delete(strBinFile);
 					new MessageDialogServiceHolder().GetService().ShowMessageDialogError("WriteCommandFileError");
 					return false;
 				}
@@ -187,9 +186,6 @@ namespace DeviceSettingsTool.App.Models.Components
 				// generic "WriteCommandFileError" message is shown instead.
 				var strSpecialError = (string)null;
 				var blnSuccess = ConvertBinFileToBLFFile(strBinFile, pFilePath, pModelDescription, ref strSpecialError);
-				// The temporary .bin file is deleted whatever the conversion result; a failed
-				// write and the catch below delete it too.
-				File.Delete(strBinFile);
 				if (blnSuccess == false)
 				{
 					var strFailureMessage = strSpecialError ?? "WriteCommandFileError";
@@ -199,9 +195,13 @@ namespace DeviceSettingsTool.App.Models.Components
 			}
 			catch (Exception)
 			{
-				File.Delete(strBinFile);
 				new MessageDialogServiceHolder().GetService().ShowMessageDialogError("WriteCommandFileError");
 				return false;
+			}
+			finally
+			{
+				// The temporary .bin file is deleted whatever the result.
+				File.Delete(strBinFile);
 			}
 
 			return true;

@@ -153,10 +153,9 @@ namespace DeviceSettingsTool.App.Models
                     throw new ReadKeyFileException("FunctionKeyFunction_CannotRead");
                 }
 
-                // Two bytes are added to the file length before comparing, so the file itself may
-                // be at most 128 bytes; for example a 129-byte file gives 131 > 130 and is
+                // The file itself may be at most 128 bytes; for example a 129-byte file is
                 // rejected.
-                if (b.Length + Constants.ParamBytesBeforeDataBytes > Constants.MaxFunctionKeyFileSize + Constants.ParamBytesBeforeDataBytes)
+                if (b.Length > Constants.MaxFunctionKeyFileSize)
                 {
                     throw new ReadKeyFileException("FunctionKeyFunction_SizeOver");
                 }
@@ -188,8 +187,8 @@ namespace DeviceSettingsTool.App.Models
                 }
 
                 // The feed key has a larger limit than the function and menu keys: files up to 256
-                // bytes pass, so 257 bytes gives 259 > 258.
-                if (b.Length + Constants.ParamBytesBeforeDataBytes > Constants.MaxFeedKeyFileSize + Constants.ParamBytesBeforeDataBytes)
+                // bytes pass, and 257 bytes are rejected.
+                if (b.Length > Constants.MaxFeedKeyFileSize)
                 {
                     throw new ReadKeyFileException("FeedKeyFunction_SizeOver");
                 }
@@ -221,7 +220,7 @@ namespace DeviceSettingsTool.App.Models
                 }
 
                 // Same limit as the function key file, so at most 128 bytes are allowed.
-                if (b.Length + Constants.ParamBytesBeforeDataBytes > Constants.MaxMenuKeyFileSize + Constants.ParamBytesBeforeDataBytes)
+                if (b.Length > Constants.MaxMenuKeyFileSize)
                 {
                     throw new ReadKeyFileException("MenuKeyFunction_SizeOver");
                 }
